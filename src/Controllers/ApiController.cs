@@ -1,0 +1,54 @@
+using Microsoft.AspNetCore.Mvc;
+using Service.Core;
+using Service.Core.Storage;
+using Service.Core.Utils;
+using Service.Models.AppDbContext;
+using Service.Models.Json;
+using Service.Models.Services;
+using Service.Params;
+using Service.Service;
+using System.Text.Json;
+
+namespace Service.Controllers
+{
+
+    [ApiController]
+    [Route("api/[controller]")]
+    public class ApiController : ControllerBase
+    {
+        AppDbContext _AppDbContext;
+        protected readonly UserService hf;
+        UserContext _UserContext;
+
+        protected AppDbContext AppDbContext
+        {
+            get
+            {
+                // Fetched on first access, then reused for the rest of this controller instance.
+                if (_AppDbContext == null)
+                    _AppDbContext = hf.GetAppDbContext();
+
+                return _AppDbContext;
+            }
+        }
+
+        protected UserContext UserContext
+        {
+            get
+            {
+                // Read lazily, not in the constructor, since HttpContext is not set yet during
+                // construction. A null result is not cached, so it is re-read each access.
+                if (_UserContext == null)
+                    _UserContext = UserService.UserContextRead(HttpContext);
+
+                return _UserContext;
+            }
+
+        }
+
+        public ApiController(UserService userService)
+        {
+            hf = userService;
+        }
+    }
+}

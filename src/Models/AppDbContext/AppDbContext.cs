@@ -1,0 +1,343 @@
+using Microsoft.EntityFrameworkCore;
+using Npgsql;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace Service.Models.AppDbContext;
+
+public partial class AppDbContext : DbContext
+{
+    /// <summary>
+    /// Each wrapper below is kept as a sync/async pair that builds the same parameters and SQL
+    /// text, so a change to a database function's signature has to be made in both methods of its
+    /// pair.
+    /// </summary>
+    public Task<int> WebBkBookShelfModifyAsync(int? pOpid, int? pBookcaseid, int? pBookshelfid, string pName, Guid? pOwnerid)
+    {
+        // Each NpgsqlParameter takes its database type from the value passed in. Whatever
+        // SqlNullIfEmpty hands back decides how PostgreSQL matches the call to a function
+        // signature.
+        var pOpidParam = new NpgsqlParameter("@p_opid", SqlNullIfEmpty(pOpid));
+        var pBookcaseidParam = new NpgsqlParameter("@p_bookcaseid", SqlNullIfEmpty(pBookcaseid));
+        var pBookshelfidParam = new NpgsqlParameter("@p_bookshelfid", SqlNullIfEmpty(pBookshelfid));
+        var pNameParam = new NpgsqlParameter("@p_name", SqlNullIfEmpty(pName));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        // The placeholders are matched to the NpgsqlParameter objects by name, but the database
+        // function receives them by position, so the order in this call must follow the function's
+        // declared argument order, not the C# parameter order.
+        var sql = "SELECT * FROM public.web_bk_book_shelf_modify(@p_opid, @p_bookcaseid, @p_bookshelfid, @p_name, @p_ownerid)";
+        // ExecuteSqlRawAsync discards the rows the function returns. The int it yields is the
+        // driver's affected-row count, not a value computed by the function.
+        return this.Database.ExecuteSqlRawAsync(sql, pOpidParam, pBookcaseidParam, pBookshelfidParam, pNameParam, pOwneridParam);
+
+    }
+
+    public int WebBkBookToCellBind(int? pBookid, Guid? pBookcellid, Guid? pOwnerid)
+    {
+        var pBookidParam = new NpgsqlParameter("@p_bookid", SqlNullIfEmpty(pBookid));
+        var pBookcellidParam = new NpgsqlParameter("@p_bookcellid", SqlNullIfEmpty(pBookcellid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_book_to_cell_bind(@p_bookid, @p_bookcellid, @p_ownerid)";
+        // This runs synchronously and blocks the calling thread for the whole round trip. Request
+        // code would normally call the Async twin instead.
+        return this.Database.ExecuteSqlRaw(sql, pBookidParam, pBookcellidParam, pOwneridParam);
+
+    }
+
+    public Task<int> WebBkBookToCellBindAsync(int? pBookid, Guid? pBookcellid, Guid? pOwnerid)
+    {
+        var pBookidParam = new NpgsqlParameter("@p_bookid", SqlNullIfEmpty(pBookid));
+        var pBookcellidParam = new NpgsqlParameter("@p_bookcellid", SqlNullIfEmpty(pBookcellid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_book_to_cell_bind(@p_bookid, @p_bookcellid, @p_ownerid)";
+        return this.Database.ExecuteSqlRawAsync(sql, pBookidParam, pBookcellidParam, pOwneridParam);
+
+    }
+
+    /// <summary>
+    /// This returns the function's result rows, not a row count, which is why it uses FromSqlRaw
+    /// instead of ExecuteSqlRaw.
+    /// </summary>
+    public List<WebBkBookToLibBooksAdd_Result> WebBkBookToLibBooksAdd(string pBookcode, string pBookname, string pAuthorsname, int? pIsbook, string pBookplace, Guid? pLibraryid, int? pStateid)
+    {
+        var pBookcodeParam = new NpgsqlParameter("@p_bookcode", SqlNullIfEmpty(pBookcode));
+        var pBooknameParam = new NpgsqlParameter("@p_bookname", SqlNullIfEmpty(pBookname));
+        var pAuthorsnameParam = new NpgsqlParameter("@p_authorsname", SqlNullIfEmpty(pAuthorsname));
+        var pIsbookParam = new NpgsqlParameter("@p_isbook", SqlNullIfEmpty(pIsbook));
+        var pBookplaceParam = new NpgsqlParameter("@p_bookplace", SqlNullIfEmpty(pBookplace));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pStateidParam = new NpgsqlParameter("@p_stateid", SqlNullIfEmpty(pStateid));
+
+        // The columns returned by the function must match the mapping of
+        // WebBkBookToLibBooksAdd_Result by name and type. Otherwise materialisation fails at run
+        // time, not at compile time.
+        var sql = "SELECT * FROM public.web_bk_book_to_lib_books_add(@p_bookcode, @p_bookname, @p_authorsname, @p_isbook, @p_bookplace, @p_libraryid, @p_stateid)";
+        // Set<T>() only works if the result type is registered in the model, usually as a keyless
+        // entity. ToList runs the query at once and loads every returned row.
+        return this.Set<WebBkBookToLibBooksAdd_Result>().FromSqlRaw(sql, pBookcodeParam, pBooknameParam, pAuthorsnameParam, pIsbookParam, pBookplaceParam, pLibraryidParam, pStateidParam).ToList();
+
+    }
+
+    public Task<List<WebBkBookToLibBooksAdd_Result>> WebBkBookToLibBooksAddAsync(string pBookcode, string pBookname, string pAuthorsname, int? pIsbook, string pBookplace, Guid? pLibraryid, int? pStateid)
+    {
+        var pBookcodeParam = new NpgsqlParameter("@p_bookcode", SqlNullIfEmpty(pBookcode));
+        var pBooknameParam = new NpgsqlParameter("@p_bookname", SqlNullIfEmpty(pBookname));
+        var pAuthorsnameParam = new NpgsqlParameter("@p_authorsname", SqlNullIfEmpty(pAuthorsname));
+        var pIsbookParam = new NpgsqlParameter("@p_isbook", SqlNullIfEmpty(pIsbook));
+        var pBookplaceParam = new NpgsqlParameter("@p_bookplace", SqlNullIfEmpty(pBookplace));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pStateidParam = new NpgsqlParameter("@p_stateid", SqlNullIfEmpty(pStateid));
+
+        var sql = "SELECT * FROM public.web_bk_book_to_lib_books_add(@p_bookcode, @p_bookname, @p_authorsname, @p_isbook, @p_bookplace, @p_libraryid, @p_stateid)";
+        // ToListAsync buffers the whole result set before the task completes.
+        return this.Set<WebBkBookToLibBooksAdd_Result>().FromSqlRaw(sql, pBookcodeParam, pBooknameParam, pAuthorsnameParam, pIsbookParam, pBookplaceParam, pLibraryidParam, pStateidParam).ToListAsync();
+
+    }
+
+    public List<WebBkBooksOnCellGet_Result> WebBkBooksOnCellGet(Guid? pCellid, Guid? pLibraryid, Guid? pOwnerid)
+    {
+        var pCellidParam = new NpgsqlParameter("@p_cellid", SqlNullIfEmpty(pCellid));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        // The function's result set is materialised as WebBkBooksOnCellGet_Result rows. If the
+        // cell is empty, the call yields an empty list, not null.
+        var sql = "SELECT * FROM public.web_bk_books_on_cell_get(@p_cellid, @p_libraryid, @p_ownerid)";
+        return this.Set<WebBkBooksOnCellGet_Result>().FromSqlRaw(sql, pCellidParam, pLibraryidParam, pOwneridParam).ToList();
+
+    }
+
+    public Task<List<WebBkBooksOnCellGet_Result>> WebBkBooksOnCellGetAsync(Guid? pCellid, Guid? pLibraryid, Guid? pOwnerid)
+    {
+        var pCellidParam = new NpgsqlParameter("@p_cellid", SqlNullIfEmpty(pCellid));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_books_on_cell_get(@p_cellid, @p_libraryid, @p_ownerid)";
+        return this.Set<WebBkBooksOnCellGet_Result>().FromSqlRaw(sql, pCellidParam, pLibraryidParam, pOwneridParam).ToListAsync();
+
+    }
+
+    public List<WebBkEnvironmentGet_Result> WebBkEnvironmentGet(Guid? pLibraryid, Guid? pOwnerid)
+    {
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        // Both the library and owner ids are passed through, so any scoping by either is done
+        // inside the database function.
+        var sql = "SELECT * FROM public.web_bk_environment_get(@p_libraryid, @p_ownerid)";
+        return this.Set<WebBkEnvironmentGet_Result>().FromSqlRaw(sql, pLibraryidParam, pOwneridParam).ToList();
+
+    }
+
+    public Task<List<WebBkEnvironmentGet_Result>> WebBkEnvironmentGetAsync(Guid? pLibraryid, Guid? pOwnerid)
+    {
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_environment_get(@p_libraryid, @p_ownerid)";
+        return this.Set<WebBkEnvironmentGet_Result>().FromSqlRaw(sql, pLibraryidParam, pOwneridParam).ToListAsync();
+
+    }
+
+    public int WebBkEnvironmentModify(int? pOpid, int? pEnvironmentid, int? pColorid, string pCoordinates, Guid? pLibraryid)
+    {
+        var pOpidParam = new NpgsqlParameter("@p_opid", SqlNullIfEmpty(pOpid));
+        var pEnvironmentidParam = new NpgsqlParameter("@p_environmentid", SqlNullIfEmpty(pEnvironmentid));
+        var pColoridParam = new NpgsqlParameter("@p_colorid", SqlNullIfEmpty(pColorid));
+        var pCoordinatesParam = new NpgsqlParameter("@p_coordinates", SqlNullIfEmpty(pCoordinates));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+
+        // The op id is forwarded unchanged, and the database function decides which edit it
+        // selects. The coordinates string is sent as text without any parsing here.
+        var sql = "SELECT * FROM public.web_bk_environment_modify(@p_opid, @p_environmentid, @p_colorid, @p_coordinates, @p_libraryid)";
+        return this.Database.ExecuteSqlRaw(sql, pOpidParam, pEnvironmentidParam, pColoridParam, pCoordinatesParam, pLibraryidParam);
+
+    }
+
+    public Task<int> WebBkEnvironmentModifyAsync(int? pOpid, int? pEnvironmentid, int? pColorid, string pCoordinates, Guid? pLibraryid)
+    {
+        var pOpidParam = new NpgsqlParameter("@p_opid", SqlNullIfEmpty(pOpid));
+        var pEnvironmentidParam = new NpgsqlParameter("@p_environmentid", SqlNullIfEmpty(pEnvironmentid));
+        var pColoridParam = new NpgsqlParameter("@p_colorid", SqlNullIfEmpty(pColorid));
+        var pCoordinatesParam = new NpgsqlParameter("@p_coordinates", SqlNullIfEmpty(pCoordinates));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+
+        var sql = "SELECT * FROM public.web_bk_environment_modify(@p_opid, @p_environmentid, @p_colorid, @p_coordinates, @p_libraryid)";
+        return this.Database.ExecuteSqlRawAsync(sql, pOpidParam, pEnvironmentidParam, pColoridParam, pCoordinatesParam, pLibraryidParam);
+
+    }
+
+    /// <summary>
+    /// An inventory history entry ties a book to a cell, an inventory state and an executor.
+    /// Whatever row the function returns is dropped, and only the affected-row count comes back.
+    /// </summary>
+    public int WebBkHistoryAdd(int? pBookid, Guid? pBookcellid, int? pInvstateid, int? pExecutorid, Guid? pOwnerid)
+    {
+        var pBookidParam = new NpgsqlParameter("@p_bookid", SqlNullIfEmpty(pBookid));
+        var pBookcellidParam = new NpgsqlParameter("@p_bookcellid", SqlNullIfEmpty(pBookcellid));
+        var pInvstateidParam = new NpgsqlParameter("@p_invstateid", SqlNullIfEmpty(pInvstateid));
+        var pExecutoridParam = new NpgsqlParameter("@p_executorid", SqlNullIfEmpty(pExecutorid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_history_add(@p_bookid, @p_bookcellid, @p_invstateid, @p_executorid, @p_ownerid)";
+        return this.Database.ExecuteSqlRaw(sql, pBookidParam, pBookcellidParam, pInvstateidParam, pExecutoridParam, pOwneridParam);
+
+    }
+
+    public Task<int> WebBkHistoryAddAsync(int? pBookid, Guid? pBookcellid, int? pInvstateid, int? pExecutorid, Guid? pOwnerid)
+    {
+        var pBookidParam = new NpgsqlParameter("@p_bookid", SqlNullIfEmpty(pBookid));
+        var pBookcellidParam = new NpgsqlParameter("@p_bookcellid", SqlNullIfEmpty(pBookcellid));
+        var pInvstateidParam = new NpgsqlParameter("@p_invstateid", SqlNullIfEmpty(pInvstateid));
+        var pExecutoridParam = new NpgsqlParameter("@p_executorid", SqlNullIfEmpty(pExecutorid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_history_add(@p_bookid, @p_bookcellid, @p_invstateid, @p_executorid, @p_ownerid)";
+        return this.Database.ExecuteSqlRawAsync(sql, pBookidParam, pBookcellidParam, pInvstateidParam, pExecutoridParam, pOwneridParam);
+
+    }
+
+    /// <summary>
+    /// This pages history rows on the server. For example, with 20 rows on a page, the third page
+    /// needs an offset of 40 (2 × 20), because the offset counts rows, not pages.
+    /// </summary>
+    public List<WebBkHistoryGet_Result> WebBkHistoryGet(DateTime? pDatefrom, DateTime? pDateto, Guid? pLibraryid, Guid? pOwnerid, string pSearchstring, int? pSortid, int? pSortdirection, int? pRowsonpage, int? pRowsoffset, bool? pInvstate1, bool? pInvstate2, bool? pInvstate3, bool? pInvstate4)
+    {
+        var pDatefromParam = new NpgsqlParameter("@p_datefrom", SqlNullIfEmpty(pDatefrom));
+        var pDatetoParam = new NpgsqlParameter("@p_dateto", SqlNullIfEmpty(pDateto));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+        var pSearchstringParam = new NpgsqlParameter("@p_searchstring", SqlNullIfEmpty(pSearchstring));
+        var pSortidParam = new NpgsqlParameter("@p_sortid", SqlNullIfEmpty(pSortid));
+        var pSortdirectionParam = new NpgsqlParameter("@p_sortdirection", SqlNullIfEmpty(pSortdirection));
+        var pRowsonpageParam = new NpgsqlParameter("@p_rowsonpage", SqlNullIfEmpty(pRowsonpage));
+        var pRowsoffsetParam = new NpgsqlParameter("@p_rowsoffset", SqlNullIfEmpty(pRowsoffset));
+        var pInvstate1Param = new NpgsqlParameter("@p_invstate1", SqlNullIfEmpty(pInvstate1));
+        var pInvstate2Param = new NpgsqlParameter("@p_invstate2", SqlNullIfEmpty(pInvstate2));
+        var pInvstate3Param = new NpgsqlParameter("@p_invstate3", SqlNullIfEmpty(pInvstate3));
+        var pInvstate4Param = new NpgsqlParameter("@p_invstate4", SqlNullIfEmpty(pInvstate4));
+
+        // The four inventory-state flags and the sort id and direction are passed as given, so
+        // their meaning and defaults live in the database function. All thirteen arguments must
+        // stay in this order.
+        var sql = "SELECT * FROM public.web_bk_history_get(@p_datefrom, @p_dateto, @p_libraryid, @p_ownerid, @p_searchstring, @p_sortid, @p_sortdirection, @p_rowsonpage, @p_rowsoffset, @p_invstate1, @p_invstate2, @p_invstate3, @p_invstate4)";
+        // The whole page is loaded into memory, so the rows-on-page value bounds how much one call
+        // can return.
+        return this.Set<WebBkHistoryGet_Result>().FromSqlRaw(sql, pDatefromParam, pDatetoParam, pLibraryidParam, pOwneridParam, pSearchstringParam, pSortidParam, pSortdirectionParam, pRowsonpageParam, pRowsoffsetParam, pInvstate1Param, pInvstate2Param, pInvstate3Param, pInvstate4Param).ToList();
+
+    }
+
+    public Task<List<WebBkHistoryGet_Result>> WebBkHistoryGetAsync(DateTime? pDatefrom, DateTime? pDateto, Guid? pLibraryid, Guid? pOwnerid, string pSearchstring, int? pSortid, int? pSortdirection, int? pRowsonpage, int? pRowsoffset, bool? pInvstate1, bool? pInvstate2, bool? pInvstate3, bool? pInvstate4)
+    {
+        // The date bounds are forwarded as given, and any inclusive or exclusive handling of the
+        // range is done by the database function.
+        var pDatefromParam = new NpgsqlParameter("@p_datefrom", SqlNullIfEmpty(pDatefrom));
+        var pDatetoParam = new NpgsqlParameter("@p_dateto", SqlNullIfEmpty(pDateto));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+        var pSearchstringParam = new NpgsqlParameter("@p_searchstring", SqlNullIfEmpty(pSearchstring));
+        var pSortidParam = new NpgsqlParameter("@p_sortid", SqlNullIfEmpty(pSortid));
+        var pSortdirectionParam = new NpgsqlParameter("@p_sortdirection", SqlNullIfEmpty(pSortdirection));
+        var pRowsonpageParam = new NpgsqlParameter("@p_rowsonpage", SqlNullIfEmpty(pRowsonpage));
+        var pRowsoffsetParam = new NpgsqlParameter("@p_rowsoffset", SqlNullIfEmpty(pRowsoffset));
+        var pInvstate1Param = new NpgsqlParameter("@p_invstate1", SqlNullIfEmpty(pInvstate1));
+        var pInvstate2Param = new NpgsqlParameter("@p_invstate2", SqlNullIfEmpty(pInvstate2));
+        var pInvstate3Param = new NpgsqlParameter("@p_invstate3", SqlNullIfEmpty(pInvstate3));
+        var pInvstate4Param = new NpgsqlParameter("@p_invstate4", SqlNullIfEmpty(pInvstate4));
+
+        var sql = "SELECT * FROM public.web_bk_history_get(@p_datefrom, @p_dateto, @p_libraryid, @p_ownerid, @p_searchstring, @p_sortid, @p_sortdirection, @p_rowsonpage, @p_rowsoffset, @p_invstate1, @p_invstate2, @p_invstate3, @p_invstate4)";
+        return this.Set<WebBkHistoryGet_Result>().FromSqlRaw(sql, pDatefromParam, pDatetoParam, pLibraryidParam, pOwneridParam, pSearchstringParam, pSortidParam, pSortdirectionParam, pRowsonpageParam, pRowsoffsetParam, pInvstate1Param, pInvstate2Param, pInvstate3Param, pInvstate4Param).ToListAsync();
+
+    }
+
+    public int WebBkStationCoordinatesSet(Guid? pStationid, string pCoordinates)
+    {
+        var pStationidParam = new NpgsqlParameter("@p_stationid", SqlNullIfEmpty(pStationid));
+        var pCoordinatesParam = new NpgsqlParameter("@p_coordinates", SqlNullIfEmpty(pCoordinates));
+
+        // The station id and coordinates go to the function as they are. The only result of this
+        // call is the affected-row count.
+        var sql = "SELECT * FROM public.web_bk_station_coordinates_set(@p_stationid, @p_coordinates)";
+        return this.Database.ExecuteSqlRaw(sql, pStationidParam, pCoordinatesParam);
+
+    }
+
+    public Task<int> WebBkStationCoordinatesSetAsync(Guid? pStationid, string pCoordinates)
+    {
+        var pStationidParam = new NpgsqlParameter("@p_stationid", SqlNullIfEmpty(pStationid));
+        var pCoordinatesParam = new NpgsqlParameter("@p_coordinates", SqlNullIfEmpty(pCoordinates));
+
+        var sql = "SELECT * FROM public.web_bk_station_coordinates_set(@p_stationid, @p_coordinates)";
+        return this.Database.ExecuteSqlRawAsync(sql, pStationidParam, pCoordinatesParam);
+
+    }
+
+    /// <summary>
+    /// The cover bytes are sent in a single parameter, so a large image travels in the same command
+    /// as the text fields.
+    /// </summary>
+    public int WebBookModify(int? pBookid, string pBookcode, string pBookname, string pAuthorsname, string pDescription, bool? pIsspecial, byte[] pCover, Guid? pLibraryid)
+    {
+        var pBookidParam = new NpgsqlParameter("@p_bookid", SqlNullIfEmpty(pBookid));
+        var pBookcodeParam = new NpgsqlParameter("@p_bookcode", SqlNullIfEmpty(pBookcode));
+        var pBooknameParam = new NpgsqlParameter("@p_bookname", SqlNullIfEmpty(pBookname));
+        var pAuthorsnameParam = new NpgsqlParameter("@p_authorsname", SqlNullIfEmpty(pAuthorsname));
+        var pDescriptionParam = new NpgsqlParameter("@p_description", SqlNullIfEmpty(pDescription));
+        var pIsspecialParam = new NpgsqlParameter("@p_isspecial", SqlNullIfEmpty(pIsspecial));
+        // The byte array is handed to Npgsql as it is and sent as binary data.
+        var pCoverParam = new NpgsqlParameter("@p_cover", SqlNullIfEmpty(pCover));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+
+        // The book id and library id are both passed, so the function decides which library's book
+        // is edited.
+        var sql = "SELECT * FROM public.web_book_modify(@p_bookid, @p_bookcode, @p_bookname, @p_authorsname, @p_description, @p_isspecial, @p_cover, @p_libraryid)";
+        return this.Database.ExecuteSqlRaw(sql, pBookidParam, pBookcodeParam, pBooknameParam, pAuthorsnameParam, pDescriptionParam, pIsspecialParam, pCoverParam, pLibraryidParam);
+
+    }
+
+    public Task<int> WebBookModifyAsync(int? pBookid, string pBookcode, string pBookname, string pAuthorsname, string pDescription, bool? pIsspecial, byte[] pCover, Guid? pLibraryid)
+    {
+        var pBookidParam = new NpgsqlParameter("@p_bookid", SqlNullIfEmpty(pBookid));
+        var pBookcodeParam = new NpgsqlParameter("@p_bookcode", SqlNullIfEmpty(pBookcode));
+        var pBooknameParam = new NpgsqlParameter("@p_bookname", SqlNullIfEmpty(pBookname));
+        var pAuthorsnameParam = new NpgsqlParameter("@p_authorsname", SqlNullIfEmpty(pAuthorsname));
+        var pDescriptionParam = new NpgsqlParameter("@p_description", SqlNullIfEmpty(pDescription));
+        var pIsspecialParam = new NpgsqlParameter("@p_isspecial", SqlNullIfEmpty(pIsspecial));
+        var pCoverParam = new NpgsqlParameter("@p_cover", SqlNullIfEmpty(pCover));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+
+        var sql = "SELECT * FROM public.web_book_modify(@p_bookid, @p_bookcode, @p_bookname, @p_authorsname, @p_description, @p_isspecial, @p_cover, @p_libraryid)";
+        return this.Database.ExecuteSqlRawAsync(sql, pBookidParam, pBookcodeParam, pBooknameParam, pAuthorsnameParam, pDescriptionParam, pIsspecialParam, pCoverParam, pLibraryidParam);
+
+    }
+
+    public List<WebBookSearch_Result> WebBookSearch(string pSearchstring, Guid? pLibraryid)
+    {
+        var pSearchstringParam = new NpgsqlParameter("@p_searchstring", SqlNullIfEmpty(pSearchstring));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+
+        // Search matching rules such as case and partial matches live in web_book_search. This
+        // method only forwards the string and the library id.
+        var sql = "SELECT * FROM public.web_book_search(@p_searchstring, @p_libraryid)";
+        // Every matching row is returned, with no paging, so a broad search string yields the full
+        // match set in one list.
+        return this.Set<WebBookSearch_Result>().FromSqlRaw(sql, pSearchstringParam, pLibraryidParam).ToList();
+
+    }
+
+    public Task<List<WebBookSearch_Result>> WebBookSearchAsync(string pSearchstring, Guid? pLibraryid)
+    {
+        var pSearchstringParam = new NpgsqlParameter("@p_searchstring", SqlNullIfEmpty(pSearchstring));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+
+        var sql = "SELECT * FROM public.web_book_search(@p_searchstring, @p_libraryid)";
+        return this.Set<WebBookSearch_Result>().FromSqlRaw(sql, pSearchstringParam, pLibraryidParam).ToListAsync();
+
+    }
+}
