@@ -1,12 +1,7 @@
 using Microsoft.AspNetCore.Mvc;
 using Service.Core;
 using Service.Core.Storage;
-using Service.Core.Utils;
 using Service.Models.AppDbContext;
-using Service.Models.Json;
-using Service.Models.Services;
-using Service.Params;
-using Service.Service;
 using System.Text.Json;
 
 namespace Service.Controllers

@@ -9,6 +9,233 @@ namespace Service.Models.AppDbContext;
 
 public partial class AppDbContext : DbContext
 {
+    private readonly string _connectionString;
+
+    public AppDbContext(string connectionString)
+    {
+        _connectionString = connectionString;
+    }
+
+    public virtual DbSet<AuthApiKey> AuthApiKeys { get; set; }
+
+    public virtual DbSet<AuthLogin> AuthLogins { get; set; }
+
+    public virtual DbSet<LibBook> LibBooks { get; set; }
+
+    protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
+        => optionsBuilder.UseNpgsql(_connectionString).UseSnakeCaseNamingConvention();
+
+    protected override void OnModelCreating(ModelBuilder modelBuilder)
+    {
+        // Function results have no key and map their columns by the snake_case property names.
+        modelBuilder.Entity<WebBkBackgroundGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebBkBookCaseSectionsGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebBkBookCasesAndShelvesGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebBkBookCellsOnShelfGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebBkBookInfoByEpcGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebBkBookInventoryStatesGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebBkBookSearch_Result>().HasNoKey();
+        modelBuilder.Entity<WebBkBookToLibBooksAdd_Result>().HasNoKey();
+        modelBuilder.Entity<WebBkBooksOnCellGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebBkEnvironmentGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebBkHistoryGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebBookSearch_Result>().HasNoKey();
+        modelBuilder.Entity<WebReportDesktopReadersGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebReportGatesAdvancedGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebReportGatesGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebReportSafeKeepersAdvancedGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebReportSafeKeepersGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebReportSkudAdvancedGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebReportSkudGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebReportSmartShelvesAdvancedGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebReportSmartShelvesGet_Result>().HasNoKey();
+        modelBuilder.Entity<WebReportStationsAdvancedGet_Result>().HasNoKey();
+
+        // One-to-one extensions of a login share its id as their key.
+        modelBuilder.Entity<AuthLoginRolesExt>(e =>
+        {
+            e.HasKey(x => x.LoginId);
+            e.HasOne(x => x.Login).WithOne(x => x.AuthLoginRolesExt).HasForeignKey<AuthLoginRolesExt>(x => x.LoginId);
+        });
+        modelBuilder.Entity<PropCommon>(e =>
+        {
+            e.HasKey(x => x.LoginId);
+            e.HasOne(x => x.Login).WithOne(x => x.PropCommon).HasForeignKey<PropCommon>(x => x.LoginId);
+        });
+        modelBuilder.Entity<PropEmail>(e =>
+        {
+            e.HasKey(x => x.LoginId);
+            e.HasOne(x => x.Login).WithOne(x => x.PropEmail).HasForeignKey<PropEmail>(x => x.LoginId);
+        });
+        modelBuilder.Entity<PropFaceDetect>(e =>
+        {
+            e.HasKey(x => x.LoginId);
+            e.HasOne(x => x.Login).WithOne(x => x.PropFaceDetect).HasForeignKey<PropFaceDetect>(x => x.LoginId);
+        });
+        modelBuilder.Entity<PropProxyServer>(e =>
+        {
+            e.HasKey(x => x.LoginId);
+            e.HasOne(x => x.Login).WithOne(x => x.PropProxyServer).HasForeignKey<PropProxyServer>(x => x.LoginId);
+        });
+    }
+
+    /// <summary>
+    /// Null and empty strings go to the database as NULL; every other value is passed as it is.
+    /// </summary>
+    public static object SqlNullIfEmpty(object? value)
+        => value == null || value is string s && s.Length == 0 ? DBNull.Value : value;
+
+    public List<WebBkBackgroundGet_Result> WebBkBackgroundGet(Guid? pLibraryid, Guid? pOwnerid)
+    {
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_background_get(@p_libraryid, @p_ownerid)";
+        return this.Set<WebBkBackgroundGet_Result>().FromSqlRaw(sql, pLibraryidParam, pOwneridParam).ToList();
+
+    }
+
+    public int WebBkBackgroundModify(int? pBackgroundid, byte[] pBackground, Guid? pLibraryid)
+    {
+        var pBackgroundidParam = new NpgsqlParameter("@p_backgroundid", SqlNullIfEmpty(pBackgroundid));
+        var pBackgroundParam = new NpgsqlParameter("@p_background", SqlNullIfEmpty(pBackground));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+
+        var sql = "SELECT * FROM public.web_bk_background_modify(@p_backgroundid, @p_background, @p_libraryid)";
+        return this.Database.ExecuteSqlRaw(sql, pBackgroundidParam, pBackgroundParam, pLibraryidParam);
+
+    }
+
+    public int WebBkBackgroundOpacityModify(int? pBackgroundid, double? pOpacity, Guid? pLibraryid)
+    {
+        var pBackgroundidParam = new NpgsqlParameter("@p_backgroundid", SqlNullIfEmpty(pBackgroundid));
+        var pOpacityParam = new NpgsqlParameter("@p_opacity", SqlNullIfEmpty(pOpacity));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+
+        var sql = "SELECT * FROM public.web_bk_background_opacity_modify(@p_backgroundid, @p_opacity, @p_libraryid)";
+        return this.Database.ExecuteSqlRaw(sql, pBackgroundidParam, pOpacityParam, pLibraryidParam);
+
+    }
+
+    public int WebBkBookCaseModify(int? pOpid, int? pBookcaseid, string pName, string pCoordinates, int? pSectionid, Guid? pLibraryid, Guid? pOwnerid)
+    {
+        var pOpidParam = new NpgsqlParameter("@p_opid", SqlNullIfEmpty(pOpid));
+        var pBookcaseidParam = new NpgsqlParameter("@p_bookcaseid", SqlNullIfEmpty(pBookcaseid));
+        var pNameParam = new NpgsqlParameter("@p_name", SqlNullIfEmpty(pName));
+        var pCoordinatesParam = new NpgsqlParameter("@p_coordinates", SqlNullIfEmpty(pCoordinates));
+        var pSectionidParam = new NpgsqlParameter("@p_sectionid", SqlNullIfEmpty(pSectionid));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_book_case_modify(@p_opid, @p_bookcaseid, @p_name, @p_coordinates, @p_sectionid, @p_libraryid, @p_ownerid)";
+        return this.Database.ExecuteSqlRaw(sql, pOpidParam, pBookcaseidParam, pNameParam, pCoordinatesParam, pSectionidParam, pLibraryidParam, pOwneridParam);
+
+    }
+
+    public int WebBkBookCaseSectionModify(int? pSectionid, string pName, Guid? pLibraryid, Guid? pOwnerid, int? pOpid)
+    {
+        var pSectionidParam = new NpgsqlParameter("@p_sectionid", SqlNullIfEmpty(pSectionid));
+        var pNameParam = new NpgsqlParameter("@p_name", SqlNullIfEmpty(pName));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+        var pOpidParam = new NpgsqlParameter("@p_opid", SqlNullIfEmpty(pOpid));
+
+        var sql = "SELECT * FROM public.web_bk_book_case_section_modify(@p_sectionid, @p_name, @p_libraryid, @p_ownerid, @p_opid)";
+        return this.Database.ExecuteSqlRaw(sql, pSectionidParam, pNameParam, pLibraryidParam, pOwneridParam, pOpidParam);
+
+    }
+
+    public List<WebBkBookCaseSectionsGet_Result> WebBkBookCaseSectionsGet(Guid? pLibraryid, Guid? pOwnerid)
+    {
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_book_case_sections_get(@p_libraryid, @p_ownerid)";
+        return this.Set<WebBkBookCaseSectionsGet_Result>().FromSqlRaw(sql, pLibraryidParam, pOwneridParam).ToList();
+
+    }
+
+    public List<WebBkBookCasesAndShelvesGet_Result> WebBkBookCasesAndShelvesGet(int? pSectionid, Guid? pLibraryid, Guid? pOwnerid)
+    {
+        var pSectionidParam = new NpgsqlParameter("@p_sectionid", SqlNullIfEmpty(pSectionid));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_book_cases_and_shelves_get(@p_sectionid, @p_libraryid, @p_ownerid)";
+        return this.Set<WebBkBookCasesAndShelvesGet_Result>().FromSqlRaw(sql, pSectionidParam, pLibraryidParam, pOwneridParam).ToList();
+
+    }
+
+    public int WebBkBookCellModify(int? pOpid, int? pBookshelfid, Guid? pCellid)
+    {
+        var pOpidParam = new NpgsqlParameter("@p_opid", SqlNullIfEmpty(pOpid));
+        var pBookshelfidParam = new NpgsqlParameter("@p_bookshelfid", SqlNullIfEmpty(pBookshelfid));
+        var pCellidParam = new NpgsqlParameter("@p_cellid", SqlNullIfEmpty(pCellid));
+
+        var sql = "SELECT * FROM public.web_bk_book_cell_modify(@p_opid, @p_bookshelfid, @p_cellid)";
+        return this.Database.ExecuteSqlRaw(sql, pOpidParam, pBookshelfidParam, pCellidParam);
+
+    }
+
+    public List<WebBkBookCellsOnShelfGet_Result> WebBkBookCellsOnShelfGet(int? pBookshelfid, Guid? pOwnerid)
+    {
+        var pBookshelfidParam = new NpgsqlParameter("@p_bookshelfid", SqlNullIfEmpty(pBookshelfid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_book_cells_on_shelf_get(@p_bookshelfid, @p_ownerid)";
+        return this.Set<WebBkBookCellsOnShelfGet_Result>().FromSqlRaw(sql, pBookshelfidParam, pOwneridParam).ToList();
+
+    }
+
+    public List<WebBkBookInfoByEpcGet_Result> WebBkBookInfoByEpcGet(string pBookcode, Guid? pLibraryid, Guid? pOwnerid)
+    {
+        var pBookcodeParam = new NpgsqlParameter("@p_bookcode", SqlNullIfEmpty(pBookcode));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_book_info_by_epc_get(@p_bookcode, @p_libraryid, @p_ownerid)";
+        return this.Set<WebBkBookInfoByEpcGet_Result>().FromSqlRaw(sql, pBookcodeParam, pLibraryidParam, pOwneridParam).ToList();
+
+    }
+
+    public List<WebBkBookInventoryStatesGet_Result> WebBkBookInventoryStatesGet()
+    {
+        var sql = "SELECT * FROM public.web_bk_book_inventory_states_get()";
+        return this.Set<WebBkBookInventoryStatesGet_Result>().FromSqlRaw(sql).ToList();
+
+    }
+
+    public int WebBkBookRemove(int? pBookid)
+    {
+        var pBookidParam = new NpgsqlParameter("@p_bookid", SqlNullIfEmpty(pBookid));
+
+        var sql = "SELECT * FROM public.web_bk_book_remove(@p_bookid)";
+        return this.Database.ExecuteSqlRaw(sql, pBookidParam);
+
+    }
+
+    public List<WebBkBookSearch_Result> WebBkBookSearch(string pSearchstring, Guid? pLibraryid)
+    {
+        var pSearchstringParam = new NpgsqlParameter("@p_searchstring", SqlNullIfEmpty(pSearchstring));
+        var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+
+        var sql = "SELECT * FROM public.web_bk_book_search(@p_searchstring, @p_libraryid)";
+        return this.Set<WebBkBookSearch_Result>().FromSqlRaw(sql, pSearchstringParam, pLibraryidParam).ToList();
+
+    }
+
+    public int WebBkBookShelfModify(int? pOpid, int? pBookcaseid, int? pBookshelfid, string pName, Guid? pOwnerid)
+    {
+        var pOpidParam = new NpgsqlParameter("@p_opid", SqlNullIfEmpty(pOpid));
+        var pBookcaseidParam = new NpgsqlParameter("@p_bookcaseid", SqlNullIfEmpty(pBookcaseid));
+        var pBookshelfidParam = new NpgsqlParameter("@p_bookshelfid", SqlNullIfEmpty(pBookshelfid));
+        var pNameParam = new NpgsqlParameter("@p_name", SqlNullIfEmpty(pName));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
+
+        var sql = "SELECT * FROM public.web_bk_book_shelf_modify(@p_opid, @p_bookcaseid, @p_bookshelfid, @p_name, @p_ownerid)";
+        return this.Database.ExecuteSqlRaw(sql, pOpidParam, pBookcaseidParam, pBookshelfidParam, pNameParam, pOwneridParam);
+
+    }
     /// <summary>
     /// Each wrapper below is kept as a sync/async pair that builds the same parameters and SQL
     /// text, so a change to a database function's signature has to be made in both methods of its
