@@ -7,7 +7,7 @@ public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture
     /// <summary>
     /// Section, case and shelf made through the API; returns their ids.
     /// </summary>
-    private static async Task<(int Section, int Case, int Shelf)> Build(Owner o, string suffix = "")
+    internal static async Task<(int Section, int Case, int Shelf)> Build(Owner o, string suffix = "")
     {
         await o.Send(HttpMethod.Post, "CaseSections", new { SectionName = "Секция" + suffix, LibraryID = o.LibraryId });
         var section = (await o.Get<List<WebBkBookCaseSectionsGet_Result>>($"CaseSections?libraryID={o.LibraryId}")).Last().ID!.Value;
