@@ -5,7 +5,6 @@ using Service.Utils.ExcelDoc;
 var builder = WebApplication.CreateBuilder(args);
 
 builder.Services.AddControllers();
-builder.Services.AddEndpointsApiExplorer();
 builder.Services.AddSwaggerGen(options => options.EnableAnnotations());
 
 builder.Services.AddScoped(_ => new AppDbContext(builder.Configuration.GetConnectionString("AppDbContext")!));
