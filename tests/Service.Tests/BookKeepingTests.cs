@@ -5,9 +5,9 @@ namespace Service.Tests;
 public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture>
 {
     /// <summary>
-    /// Section, case and shelf made through the API; returns their ids.
+    /// Section, case, shelf and a cell of a given id made through the API; returns their ids.
     /// </summary>
-    internal static async Task<(int Section, int Case, int Shelf)> Build(Owner o, string suffix = "")
+    internal static async Task<(int Section, int Case, int Shelf, Guid Cell)> Build(Owner o, string suffix = "")
     {
         await o.Send(HttpMethod.Post, "CaseSections", new { SectionName = "Секция" + suffix, LibraryID = o.LibraryId });
         var section = (await o.Get<List<WebBkBookCaseSectionsGet_Result>>($"CaseSections?libraryID={o.LibraryId}")).Last().ID!.Value;
@@ -15,7 +15,9 @@ public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture
         var caseId = (await o.Get<List<WebBkBookCasesAndShelvesGet_Result>>($"CasesAndShelves?sectionID={section}")).Last().BookCaseID!.Value;
         await o.Send(HttpMethod.Post, "Shelf", new { CaseID = caseId, ShelfName = "Полка" + suffix });
         var shelf = (await o.Get<List<WebBkBookCasesAndShelvesGet_Result>>($"CasesAndShelves?sectionID={section}")).Last().BookShelfID!.Value;
-        return (section, caseId, shelf);
+        var cell = Guid.NewGuid();
+        await o.Send(HttpMethod.Post, $"Cells?shelfID={shelf}&cellID={cell}");
+        return (section, caseId, shelf, cell);
     }
 
     private static async Task<int> AddBook(Owner o, string code, string name)
@@ -27,7 +29,7 @@ public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture
     public async Task SectionsAreAddedRenamedCountedAndDeleted()
     {
         var o = app.NewOwner();
-        var (section, _, _) = await Build(o, "1");
+        var (section, _, _, _) = await Build(o, "1");
         await Build(o, "2");
         await o.Send(HttpMethod.Put, "CaseSections", new { SectionID = section, SectionName = "Главная", LibraryID = o.LibraryId });
 
@@ -43,7 +45,7 @@ public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture
     public async Task CasesAndShelvesListOneRowPerShelfAndHideDeletedCases()
     {
         var o = app.NewOwner();
-        var (section, caseId, _) = await Build(o);
+        var (section, caseId, _, _) = await Build(o);
         await o.Send(HttpMethod.Post, "Shelf", new { CaseID = caseId, ShelfName = "Полка 2" });
         await o.Send(HttpMethod.Post, "Case", new { CaseName = "Пустой", SectionID = section, LibraryID = o.LibraryId });
 
@@ -69,18 +71,16 @@ public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture
     public async Task CellsAreNumberedOnTheirShelfListedAndDeleted()
     {
         var o = app.NewOwner();
-        var (_, _, shelf) = await Build(o);
-        var given = Guid.NewGuid();
+        var (_, _, shelf, given) = await Build(o);
         await o.Send(HttpMethod.Post, $"Cells?shelfID={shelf}");
-        await o.Send(HttpMethod.Post, $"Cells?shelfID={shelf}&cellID={given}");
         await o.Send(HttpMethod.Post, $"BookToCellBind", new { BookID = await AddBook(o, "C1", "Книга"), BookCellID = given });
 
         var cells = await o.Get<List<WebBkBookCellsOnShelfGet_Result>>($"Cells?shelfID={shelf}");
         Assert.Equal([1, 2], cells.Select(c => c.Number));
-        Assert.Equal(given, cells[1].ID);
-        Assert.Equal([0, 1], cells.Select(c => c.BooksOnCellCount));
+        Assert.Equal(given, cells[0].ID);
+        Assert.Equal([1, 0], cells.Select(c => c.BooksOnCellCount));
 
-        await o.Send(HttpMethod.Delete, $"Cells?shelfID={shelf}&cellID={cells[0].ID}");
+        await o.Send(HttpMethod.Delete, $"Cells?shelfID={shelf}&cellID={cells[1].ID}");
         Assert.Equal([given], (await o.Get<List<WebBkBookCellsOnShelfGet_Result>>($"Cells?shelfID={shelf}")).Select(c => c.ID));
     }
 
@@ -88,9 +88,7 @@ public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture
     public async Task BooksAreAddedFoundBoundSearchedAndRemoved()
     {
         var o = app.NewOwner();
-        var (_, _, shelf) = await Build(o);
-        var cell = Guid.NewGuid();
-        await o.Send(HttpMethod.Post, $"Cells?shelfID={shelf}&cellID={cell}");
+        var (_, _, _, cell) = await Build(o);
         var war = await AddBook(o, "E2001", "Война и мир");
         var anna = await AddBook(o, "E2002", "Анна Каренина");
 
@@ -121,9 +119,7 @@ public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture
     public async Task HistoryIsFilteredByStateSortedPagedAndCounted()
     {
         var o = app.NewOwner();
-        var (_, _, shelf) = await Build(o);
-        var cell = Guid.NewGuid();
-        await o.Send(HttpMethod.Post, $"Cells?shelfID={shelf}&cellID={cell}");
+        var (_, _, _, cell) = await Build(o);
         var a = await AddBook(o, "H1", "Азбука");
         var b = await AddBook(o, "H2", "Букварь");
         foreach (var (book, state) in new[] { (a, 2), (b, 0), (b, 3), (a, 2) })
@@ -179,9 +175,7 @@ public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture
     public async Task AnotherOwnersRowsAreInvisibleAndUntouched()
     {
         var owner = app.NewOwner();
-        var (section, caseId, shelf) = await Build(owner);
-        var cell = Guid.NewGuid();
-        await owner.Send(HttpMethod.Post, $"Cells?shelfID={shelf}&cellID={cell}");
+        var (section, caseId, shelf, cell) = await Build(owner);
         var book = await AddBook(owner, "OWN1", "Своя");
 
         var other = app.NewOwner();

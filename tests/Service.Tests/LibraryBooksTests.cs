@@ -152,9 +152,7 @@ public class LibraryBooksTests(ServiceFixture app) : IClassFixture<ServiceFixtur
     public async Task BookSearchGivesThePlaceAndTheSmartShelfOfTheLastReturn()
     {
         var o = app.NewOwner();
-        var (_, _, shelf) = await BookKeepingTests.Build(o);
-        var cell = Guid.NewGuid();
-        await o.Send(HttpMethod.Post, $"Cells?shelfID={shelf}&cellID={cell}");
+        var (_, _, _, cell) = await BookKeepingTests.Build(o);
 
         int Book(string code, string name) => (int)app.Scalar(
             "INSERT INTO lib_books (library_id, book_code, book_name) VALUES ($1, $2, $3) RETURNING id", o.LibraryId, code, name)!;
