@@ -16,8 +16,9 @@ namespace Service.Core.Models
         public string? Email { get; set; }
         public Guid? WindowsGuid { get; set; }
 
-        public AuthWindowsUser(bool? isActive, DateTime? lastLogon, string? displayName, string? givenName, string? middleName,
-                               string? surname, string? samAccountName, string? userPrincipalName, string? email, Guid? windowsGuid)
+        public AuthWindowsUser(bool? isActive, DateTime? lastLogon, string? displayName, string? givenName,
+                               string? middleName, string? surname, string? samAccountName,
+                               string? userPrincipalName, string? email, Guid? windowsGuid)
         {
             IsActive = isActive;
             LastLogon = lastLogon;

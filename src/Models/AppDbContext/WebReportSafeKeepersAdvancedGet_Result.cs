@@ -3,8 +3,8 @@ namespace Service.Models.AppDbContext;
 public partial class WebReportSafeKeepersAdvancedGet_Result
 {
     /// <summary>
-    /// One row per safe keeper without a date range: BooksPut and BooksTaken counted for today, the last week, the
-    /// current month, the current year and overall.
+    /// One row per safe keeper without a date range: BooksPut and BooksTaken counted for today, the
+    /// last week, the current month, the current year and overall.
     /// </summary>
     public Guid? ID { get; set; }
 

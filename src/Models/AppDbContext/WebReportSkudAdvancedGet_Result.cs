@@ -3,8 +3,8 @@ namespace Service.Models.AppDbContext;
 public partial class WebReportSkudAdvancedGet_Result
 {
     /// <summary>
-    /// One row per access control reader without a date range: Entries and Exits counted for today, the last week, the
-    /// current month, the current year and overall.
+    /// One row per access control reader without a date range: Entries and Exits counted for today,
+    /// the last week, the current month, the current year and overall.
     /// </summary>
     public Guid? ID { get; set; }
 

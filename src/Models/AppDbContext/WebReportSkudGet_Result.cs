@@ -3,7 +3,8 @@ namespace Service.Models.AppDbContext;
 public partial class WebReportSkudGet_Result
 {
     /// <summary>
-    /// One row per access control reader: Entries and Exits counted within the requested date range.
+    /// One row per access control reader: Entries and Exits counted within the requested date
+    /// range.
     /// </summary>
     public Guid? ID { get; set; }
 

@@ -3,8 +3,8 @@ namespace Service.Models.AppDbContext;
 public partial class WebReportSmartShelvesAdvancedGet_Result
 {
     /// <summary>
-    /// One row per smart shelf without a date range: BooksTaken and BooksReturned counted for today, the last week, the
-    /// current month, the current year and overall.
+    /// One row per smart shelf without a date range: BooksTaken and BooksReturned counted for
+    /// today, the last week, the current month, the current year and overall.
     /// </summary>
     public Guid? ID { get; set; }
 

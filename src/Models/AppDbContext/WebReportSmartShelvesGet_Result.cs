@@ -3,7 +3,8 @@ namespace Service.Models.AppDbContext;
 public partial class WebReportSmartShelvesGet_Result
 {
     /// <summary>
-    /// One row per smart shelf: BooksTaken and BooksReturned counted within the requested date range.
+    /// One row per smart shelf: BooksTaken and BooksReturned counted within the requested date
+    /// range.
     /// </summary>
     public Guid? ID { get; set; }
 

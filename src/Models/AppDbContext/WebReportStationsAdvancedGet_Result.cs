@@ -3,8 +3,8 @@ namespace Service.Models.AppDbContext;
 public partial class WebReportStationsAdvancedGet_Result
 {
     /// <summary>
-    /// One row per station without a date range: Checkouts and Checkins counted for today, the last week, the
-    /// current month, the current year and overall.
+    /// One row per station without a date range: Checkouts and Checkins counted for today, the last
+    /// week, the current month, the current year and overall.
     /// </summary>
     public Guid? ID { get; set; }
 
