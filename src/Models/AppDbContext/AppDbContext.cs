@@ -3,6 +3,7 @@ using Npgsql;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Threading.Tasks;
 
 namespace Service.Models.AppDbContext;
@@ -52,31 +53,18 @@ public partial class AppDbContext : DbContext
         modelBuilder.Entity<WebReportStationsAdvancedGet_Result>().HasNoKey();
 
         // One-to-one extensions of a login share its id as their key.
-        modelBuilder.Entity<AuthLoginRolesExt>(e =>
-        {
-            e.HasKey(x => x.LoginId);
-            e.HasOne(x => x.Login).WithOne(x => x.AuthLoginRolesExt).HasForeignKey<AuthLoginRolesExt>(x => x.LoginId);
-        });
-        modelBuilder.Entity<PropCommon>(e =>
-        {
-            e.HasKey(x => x.LoginId);
-            e.HasOne(x => x.Login).WithOne(x => x.PropCommon).HasForeignKey<PropCommon>(x => x.LoginId);
-        });
-        modelBuilder.Entity<PropEmail>(e =>
-        {
-            e.HasKey(x => x.LoginId);
-            e.HasOne(x => x.Login).WithOne(x => x.PropEmail).HasForeignKey<PropEmail>(x => x.LoginId);
-        });
-        modelBuilder.Entity<PropFaceDetect>(e =>
-        {
-            e.HasKey(x => x.LoginId);
-            e.HasOne(x => x.Login).WithOne(x => x.PropFaceDetect).HasForeignKey<PropFaceDetect>(x => x.LoginId);
-        });
-        modelBuilder.Entity<PropProxyServer>(e =>
-        {
-            e.HasKey(x => x.LoginId);
-            e.HasOne(x => x.Login).WithOne(x => x.PropProxyServer).HasForeignKey<PropProxyServer>(x => x.LoginId);
-        });
+        OneToOne<AuthLoginRolesExt>(modelBuilder, x => x.Login, x => x.AuthLoginRolesExt);
+        OneToOne<PropCommon>(modelBuilder, x => x.Login, x => x.PropCommon);
+        OneToOne<PropEmail>(modelBuilder, x => x.Login, x => x.PropEmail);
+        OneToOne<PropFaceDetect>(modelBuilder, x => x.Login, x => x.PropFaceDetect);
+        OneToOne<PropProxyServer>(modelBuilder, x => x.Login, x => x.PropProxyServer);
+    }
+
+    private static void OneToOne<T>(ModelBuilder modelBuilder, Expression<Func<T, AuthLogin?>> login,
+                                    Expression<Func<AuthLogin, T?>> extension) where T : class
+    {
+        modelBuilder.Entity<T>().HasKey("LoginId");
+        modelBuilder.Entity<T>().HasOne(login).WithOne(extension).HasForeignKey<T>("LoginId");
     }
 
     /// <summary>
