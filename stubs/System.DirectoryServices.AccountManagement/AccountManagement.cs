@@ -63,16 +63,18 @@ namespace System.DirectoryServices.AccountManagement
     /// </summary>
     public class UserPrincipal
     {
-        public bool? Enabled { get; private set; }
-        public DateTime? LastLogon { get; private set; }
-        public string? DisplayName { get; private set; }
-        public string? GivenName { get; private set; }
-        public string? MiddleName { get; private set; }
-        public string? Surname { get; private set; }
-        public string? SamAccountName { get; private set; }
-        public string? UserPrincipalName { get; private set; }
-        public string? EmailAddress { get; private set; }
-        public Guid? Guid { get; private set; }
+        private readonly DomainUser? _user;
+
+        public bool? Enabled => _user?.Enabled;
+        public DateTime? LastLogon => _user?.LastLogon;
+        public string? DisplayName => _user?.DisplayName;
+        public string? GivenName => _user?.GivenName;
+        public string? MiddleName => _user?.MiddleName;
+        public string? Surname => _user?.Surname;
+        public string? SamAccountName => _user?.SamAccountName;
+        public string? UserPrincipalName => _user?.UserPrincipalName;
+        public string? EmailAddress => _user?.EmailAddress;
+        public Guid? Guid => _user?.Guid;
 
         internal PrincipalContext Context { get; }
 
@@ -86,16 +88,7 @@ namespace System.DirectoryServices.AccountManagement
 
         internal UserPrincipal(PrincipalContext context, DomainUser user) : this(context)
         {
-            Enabled = user.Enabled;
-            LastLogon = user.LastLogon;
-            DisplayName = user.DisplayName;
-            GivenName = user.GivenName;
-            MiddleName = user.MiddleName;
-            Surname = user.Surname;
-            SamAccountName = user.SamAccountName;
-            UserPrincipalName = user.UserPrincipalName;
-            EmailAddress = user.EmailAddress;
-            Guid = user.Guid;
+            _user = user;
         }
 
         public static UserPrincipal? FindByIdentity(PrincipalContext context, IdentityType identityType, string identityValue)
