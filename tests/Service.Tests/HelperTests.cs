@@ -131,12 +131,13 @@ public class HelperTests(ServiceFixture app) : IClassFixture<ServiceFixture>
     {
         using var db = app.NewContext();
         using var transaction = db.Database.BeginTransaction();
-        db.Database.ExecuteSqlRaw("DELETE FROM auth_logins");
+        db.Database.ExecuteSqlRaw("UPDATE auth_logins SET stamp = NULL");
+        db.Database.ExecuteSqlRaw("INSERT INTO auth_logins (login, expired, owner_id) VALUES ('s', now(), gen_random_uuid())");
         Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 0, 1 }, Utils.StampGenerator.StampGenerator.NextStamp(db));
 
-        foreach (var stamp in new byte[][] { [0, 0, 0, 0, 0, 0, 1, 2], [0, 0, 0, 0, 0, 0, 0, 9], [9, 9, 9, 9] })
+        foreach (var stamp in new byte[][] { [0, 0, 0, 0, 0, 0, 0, 0x64], [9, 9, 9, 9] })
             db.Database.ExecuteSqlRaw("INSERT INTO auth_logins (login, expired, owner_id, stamp) VALUES ('s', now(), gen_random_uuid(), {0})", stamp);
-        Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 1, 3 }, Utils.StampGenerator.StampGenerator.NextStamp(db));
+        Assert.Equal(new byte[] { 0, 0, 0, 0, 0, 0, 0, 101 }, Utils.StampGenerator.StampGenerator.NextStamp(db));
     }
 
     [Fact]

@@ -5,7 +5,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
 using Service.Models.AppDbContext;
 
-// Tests share one database; the stamp test empties auth_logins inside a transaction.
+// Tests share one database; the stamp test clears the stamps of auth_logins inside a transaction.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Service.Tests;

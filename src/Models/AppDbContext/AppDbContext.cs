@@ -52,6 +52,9 @@ public partial class AppDbContext : DbContext
         modelBuilder.Entity<WebReportSmartShelvesGet_Result>().HasNoKey();
         modelBuilder.Entity<WebReportStationsAdvancedGet_Result>().HasNoKey();
 
+        // A login may have no stamp yet; NextStamp skips those.
+        modelBuilder.Entity<AuthLogin>().Property(x => x.Stamp).IsRequired(false);
+
         // One-to-one extensions of a login share its id as their key.
         OneToOne<AuthLoginRolesExt>(modelBuilder, x => x.Login, x => x.AuthLoginRolesExt);
         OneToOne<PropCommon>(modelBuilder, x => x.Login, x => x.PropCommon);
