@@ -59,12 +59,14 @@ public class LibraryBooksTests(ServiceFixture app) : IClassFixture<ServiceFixtur
     {
         using var workbook = new XLWorkbook();
         var sheet = workbook.AddWorksheet("Книги");
-        sheet.Cell(1, 1).Value = "Автор"; sheet.Cell(1, 2).Value = "Название"; sheet.Cell(1, 3).Value = "Код";
-        sheet.Cell(2, 1).Value = "Пушкин"; sheet.Cell(2, 2).Value = "Онегин"; sheet.Cell(2, 3).Value = "X1";
+        sheet.Cell(1, 1).Value = "Автор"; sheet.Cell(1, 2).Value = "Название"; sheet.Cell(1, 3).Value = "Код"; sheet.Cell(1, 4).Value = "Место";
+        sheet.Cell(2, 1).Value = "Пушкин"; sheet.Cell(2, 2).Value = "Онегин"; sheet.Cell(2, 3).Value = "X1"; sheet.Cell(2, 4).Value = "Зал";
+        sheet.Cell(3, 1).Value = "Гоголь Н.В."; sheet.Cell(3, 2).Value = "Нос"; sheet.Cell(3, 3).Value = "BK-005";
         var xlsx = new MemoryStream();
         workbook.SaveAs(xlsx);
-        var fromXlsx = Excel.ParseFile(xlsx, ".xlsx", null!, true, true, true, false).Single();
-        Assert.Equal(("Пушкин", "Онегин", "X1"), (fromXlsx.AuthorsName, fromXlsx.BookName, fromXlsx.BookCode));
+        var fromXlsx = Excel.ParseFile(xlsx, ".xlsx", null!, true, true, true, true);
+        Assert.Equal(["Пушкин Онегин X1 Зал", "Гоголь Н.В. Нос BK-005 -"],
+                     fromXlsx.Select(r => $"{r.AuthorsName} {r.BookName} {r.BookCode} {r.BookPlace ?? "-"}"));
 
         var csv = "Название|Код|Место\nОнегин|X1|Зал 1\n\nДубровский|X2|\n";
         var fromCsv = Excel.ParseFile(Text(csv), ".CSV", "|", false, true, true, true);

@@ -313,14 +313,16 @@ namespace Service.Utils.ExcelDoc
                         // The first used row is treated as the header and skipped, whatever it
                         // contains.
                         var rows = worksheet.RowsUsed().Skip(1); // предполагаем первую строку как заголовок
+                        var firstColumn = worksheet.FirstColumnUsed()?.ColumnNumber() ?? 1;
+                        var lastColumn = worksheet.LastColumnUsed()?.ColumnNumber() ?? 1;
 
                         foreach (var row in rows)
                         {
                             try
                             {
-                                // CellsUsed skips blank cells, so an empty middle cell shifts the
-                                // later values left, and ParseRow sees fewer cells.
-                                var cells = row.CellsUsed()
+                                // Cells are read by position across the sheet's used columns, so a
+                                // blank cell stays a blank value.
+                                var cells = row.Cells(firstColumn, lastColumn)
                                     .Select(c => c.GetString() ?? "")
                                     .ToList();
 
