@@ -408,7 +408,8 @@ LANGUAGE sql AS $$
 $$;
 
 -- A new cell takes the next number on its shelf, and the given id when one is sent.
-CREATE OR REPLACE FUNCTION public.web_bk_book_cell_modify(p_opid integer, p_bookshelfid integer, p_cellid uuid)
+CREATE OR REPLACE FUNCTION public.web_bk_book_cell_modify(p_opid integer, p_bookshelfid integer, p_cellid uuid,
+                                                          p_ownerid uuid)
 RETURNS void
 LANGUAGE sql AS $$
     INSERT INTO bk_book_cells (id, number, book_shelf_id)
@@ -416,10 +417,13 @@ LANGUAGE sql AS $$
            coalesce((SELECT max(ce.number) FROM bk_book_cells ce WHERE ce.book_shelf_id = sh.id), 0) + 1,
            sh.id
     FROM bk_book_shelves sh
-    WHERE p_opid = 1 AND sh.id = p_bookshelfid;
+    JOIN bk_book_cases c ON c.id = sh.book_case_id JOIN lib_libraries l ON l.id = c.library_id
+    WHERE p_opid = 1 AND sh.id = p_bookshelfid AND l.owner_id = p_ownerid;
 
     DELETE FROM bk_book_cells ce
-    WHERE p_opid = 0 AND ce.id = p_cellid AND (p_bookshelfid IS NULL OR ce.book_shelf_id = p_bookshelfid);
+    USING bk_book_shelves sh, bk_book_cases c, lib_libraries l
+    WHERE p_opid = 0 AND ce.id = p_cellid AND (p_bookshelfid IS NULL OR ce.book_shelf_id = p_bookshelfid)
+      AND sh.id = ce.book_shelf_id AND c.id = sh.book_case_id AND l.id = c.library_id AND l.owner_id = p_ownerid;
 $$;
 
 CREATE OR REPLACE FUNCTION public.web_bk_book_cells_on_shelf_get(p_bookshelfid integer, p_ownerid uuid)
@@ -450,10 +454,12 @@ LANGUAGE sql STABLE AS $$
     ORDER BY b.book_name, b.id;
 $$;
 
-CREATE OR REPLACE FUNCTION public.web_bk_book_remove(p_bookid integer)
+CREATE OR REPLACE FUNCTION public.web_bk_book_remove(p_bookid integer, p_ownerid uuid)
 RETURNS void
 LANGUAGE sql AS $$
-    DELETE FROM bk_books WHERE book_id = p_bookid;
+    DELETE FROM bk_books bk
+    USING lib_books b JOIN lib_libraries l ON l.id = b.library_id
+    WHERE bk.book_id = p_bookid AND b.id = bk.book_id AND l.owner_id = p_ownerid;
 $$;
 
 -- Binds a book to a cell of the same owner, moving it when it sat elsewhere.
@@ -598,10 +604,12 @@ LANGUAGE sql AS $$
     RETURNING id;
 $$;
 
-CREATE OR REPLACE FUNCTION public.web_bk_station_coordinates_set(p_stationid uuid, p_coordinates text)
+CREATE OR REPLACE FUNCTION public.web_bk_station_coordinates_set(p_stationid uuid, p_coordinates text, p_ownerid uuid)
 RETURNS void
 LANGUAGE sql AS $$
-    UPDATE stations SET coordinates = p_coordinates WHERE id = p_stationid;
+    UPDATE stations s SET coordinates = p_coordinates
+    FROM lib_libraries l
+    WHERE s.id = p_stationid AND l.id = s.library_id AND l.owner_id = p_ownerid;
 $$;
 
 CREATE OR REPLACE FUNCTION public.web_bk_background_get(p_libraryid uuid, p_ownerid uuid)
@@ -614,22 +622,28 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 -- Without an id a background is added for the library.
-CREATE OR REPLACE FUNCTION public.web_bk_background_modify(p_backgroundid integer, p_background bytea, p_libraryid uuid)
+CREATE OR REPLACE FUNCTION public.web_bk_background_modify(p_backgroundid integer, p_background bytea, p_libraryid uuid,
+                                                           p_ownerid uuid)
 RETURNS void
 LANGUAGE sql AS $$
     INSERT INTO bk_backgrounds (background, library_id)
-    SELECT p_background, p_libraryid WHERE p_backgroundid IS NULL;
+    SELECT p_background, l.id FROM lib_libraries l
+    WHERE p_backgroundid IS NULL AND l.id = p_libraryid AND l.owner_id = p_ownerid;
 
-    UPDATE bk_backgrounds SET background = p_background
-    WHERE id = p_backgroundid AND (p_libraryid IS NULL OR library_id = p_libraryid);
+    UPDATE bk_backgrounds g SET background = p_background
+    FROM lib_libraries l
+    WHERE g.id = p_backgroundid AND (p_libraryid IS NULL OR g.library_id = p_libraryid)
+      AND l.id = g.library_id AND l.owner_id = p_ownerid;
 $$;
 
 CREATE OR REPLACE FUNCTION public.web_bk_background_opacity_modify(p_backgroundid integer, p_opacity double precision,
-                                                                   p_libraryid uuid)
+                                                                   p_libraryid uuid, p_ownerid uuid)
 RETURNS void
 LANGUAGE sql AS $$
-    UPDATE bk_backgrounds SET opacity = p_opacity
-    WHERE id = p_backgroundid AND (p_libraryid IS NULL OR library_id = p_libraryid);
+    UPDATE bk_backgrounds g SET opacity = p_opacity
+    FROM lib_libraries l
+    WHERE g.id = p_backgroundid AND (p_libraryid IS NULL OR g.library_id = p_libraryid)
+      AND l.id = g.library_id AND l.owner_id = p_ownerid;
 $$;
 
 CREATE OR REPLACE FUNCTION public.web_bk_environment_get(p_libraryid uuid, p_ownerid uuid)
@@ -644,17 +658,22 @@ LANGUAGE sql STABLE AS $$
 $$;
 
 CREATE OR REPLACE FUNCTION public.web_bk_environment_modify(p_opid integer, p_environmentid integer, p_colorid integer,
-                                                            p_coordinates text, p_libraryid uuid)
+                                                            p_coordinates text, p_libraryid uuid, p_ownerid uuid)
 RETURNS void
 LANGUAGE sql AS $$
     INSERT INTO bk_environments (color_id, coordinates, library_id)
-    SELECT p_colorid, p_coordinates, p_libraryid WHERE p_opid = 1;
+    SELECT p_colorid, p_coordinates, l.id FROM lib_libraries l
+    WHERE p_opid = 1 AND l.id = p_libraryid AND l.owner_id = p_ownerid;
 
-    UPDATE bk_environments SET color_id = p_colorid, coordinates = p_coordinates
-    WHERE p_opid = 2 AND id = p_environmentid AND (p_libraryid IS NULL OR library_id = p_libraryid);
+    UPDATE bk_environments e SET color_id = p_colorid, coordinates = p_coordinates
+    FROM lib_libraries l
+    WHERE p_opid = 2 AND e.id = p_environmentid AND (p_libraryid IS NULL OR e.library_id = p_libraryid)
+      AND l.id = e.library_id AND l.owner_id = p_ownerid;
 
-    DELETE FROM bk_environments
-    WHERE p_opid = 0 AND id = p_environmentid AND (p_libraryid IS NULL OR library_id = p_libraryid);
+    DELETE FROM bk_environments e
+    USING lib_libraries l
+    WHERE p_opid = 0 AND e.id = p_environmentid AND (p_libraryid IS NULL OR e.library_id = p_libraryid)
+      AND l.id = e.library_id AND l.owner_id = p_ownerid;
 $$;
 
 -- ─── Library books ─────────────────────────────────────────────────────────

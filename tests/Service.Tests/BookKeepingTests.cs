@@ -177,6 +177,12 @@ public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture
         var owner = app.NewOwner();
         var (section, caseId, shelf, cell) = await Build(owner);
         var book = await AddBook(owner, "OWN1", "Своя");
+        await owner.Send(HttpMethod.Post, "BookToCellBind", new { BookID = book, BookCellID = cell });
+        await owner.Send(HttpMethod.Post, "Environment", new { ColorID = 3, Coordinates = "1,2", LibraryID = owner.LibraryId });
+        var environment = (await owner.Get<List<WebBkEnvironmentGet_Result>>("Environment")).Single().ID;
+        await owner.Send(HttpMethod.Put, "Background", new { BackgroundImage = new[] { 1 }, LibraryID = owner.LibraryId });
+        var background = (await owner.Get<List<WebBkBackgroundGet_Result>>("Background")).Single().ID;
+        var station = (Guid)app.Scalar("INSERT INTO stations (name, library_id) VALUES ('Станция', $1) RETURNING id", owner.LibraryId)!;
 
         var other = app.NewOwner();
         Assert.Empty(await other.Get<List<WebBkBookCaseSectionsGet_Result>>("CaseSections"));
@@ -190,10 +196,26 @@ public class BookKeepingTests(ServiceFixture app) : IClassFixture<ServiceFixture
         await other.Send(HttpMethod.Delete, "Shelf", new { CaseID = caseId, ShelfID = shelf });
         await other.Send(HttpMethod.Post, "BookToCellBind", new { BookID = book, BookCellID = cell });
         await other.Send(HttpMethod.Post, "History", new { BookID = book, BookCellID = cell, InvStateID = 2 });
+        await other.Send(HttpMethod.Delete, $"Book?bookID={book}");
+        await other.Send(HttpMethod.Delete, $"Cells?shelfID={shelf}&cellID={cell}");
+        await other.Send(HttpMethod.Post, $"Cells?shelfID={shelf}");
+        await other.Send(HttpMethod.Post, "Environment", new { ColorID = 4, LibraryID = owner.LibraryId });
+        await other.Send(HttpMethod.Put, "Environment", new { EnvironmentID = environment, ColorID = 5, Coordinates = "9,9" });
+        await other.Send(HttpMethod.Delete, "Environment", new { EnvironmentID = environment });
+        await other.Send(HttpMethod.Put, "Background", new { BackgroundID = background, BackgroundImage = new[] { 2 } });
+        await other.Send(HttpMethod.Put, "BackgroundOpacity", new { BackgroundID = background, Opacity = 0.5 });
+        await other.Send(HttpMethod.Put, $"StationCoordinates?stationID={station}&coordinates=10,20");
 
         var rows = await owner.Get<List<WebBkBookCasesAndShelvesGet_Result>>("CasesAndShelves");
-        Assert.Equal(("Секция", shelf, 0), (rows.Single().BookCaseSectionName, rows.Single().BookShelfID, rows.Single().BooksOnShelfCount));
+        Assert.Equal(("Секция", shelf, 1), (rows.Single().BookCaseSectionName, rows.Single().BookShelfID, rows.Single().BooksOnShelfCount));
         Assert.Single(await owner.Get<List<WebBkBookCaseSectionsGet_Result>>("CaseSections"));
         Assert.Empty(await owner.Get<List<WebBkHistoryGet_Result>>("History"));
+        Assert.Equal([cell], (await owner.Get<List<WebBkBookCellsOnShelfGet_Result>>($"Cells?shelfID={shelf}")).Select(c => c.ID));
+        var unchanged = (await owner.Get<List<WebBkEnvironmentGet_Result>>("Environment")).Single();
+        Assert.Equal((environment, 3, "1,2"), (unchanged.ID, unchanged.ColorID, unchanged.Coordinates));
+        var backgroundRow = (await owner.Get<List<WebBkBackgroundGet_Result>>("Background")).Single();
+        Assert.Equal(new byte[] { 1 }, backgroundRow.Background);
+        Assert.Equal(1, backgroundRow.Opacity);
+        Assert.Equal(DBNull.Value, app.Scalar("SELECT coordinates FROM stations WHERE id = $1", station));
     }
 }

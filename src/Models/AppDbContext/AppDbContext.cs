@@ -86,25 +86,27 @@ public partial class AppDbContext : DbContext
 
     }
 
-    public int WebBkBackgroundModify(int? pBackgroundid, byte[] pBackground, Guid? pLibraryid)
+    public int WebBkBackgroundModify(int? pBackgroundid, byte[] pBackground, Guid? pLibraryid, Guid? pOwnerid)
     {
         var pBackgroundidParam = new NpgsqlParameter("@p_backgroundid", SqlNullIfEmpty(pBackgroundid));
         var pBackgroundParam = new NpgsqlParameter("@p_background", SqlNullIfEmpty(pBackground));
         var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
 
-        var sql = "SELECT * FROM public.web_bk_background_modify(@p_backgroundid, @p_background, @p_libraryid)";
-        return this.Database.ExecuteSqlRaw(sql, pBackgroundidParam, pBackgroundParam, pLibraryidParam);
+        var sql = "SELECT * FROM public.web_bk_background_modify(@p_backgroundid, @p_background, @p_libraryid, @p_ownerid)";
+        return this.Database.ExecuteSqlRaw(sql, pBackgroundidParam, pBackgroundParam, pLibraryidParam, pOwneridParam);
 
     }
 
-    public int WebBkBackgroundOpacityModify(int? pBackgroundid, double? pOpacity, Guid? pLibraryid)
+    public int WebBkBackgroundOpacityModify(int? pBackgroundid, double? pOpacity, Guid? pLibraryid, Guid? pOwnerid)
     {
         var pBackgroundidParam = new NpgsqlParameter("@p_backgroundid", SqlNullIfEmpty(pBackgroundid));
         var pOpacityParam = new NpgsqlParameter("@p_opacity", SqlNullIfEmpty(pOpacity));
         var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
 
-        var sql = "SELECT * FROM public.web_bk_background_opacity_modify(@p_backgroundid, @p_opacity, @p_libraryid)";
-        return this.Database.ExecuteSqlRaw(sql, pBackgroundidParam, pOpacityParam, pLibraryidParam);
+        var sql = "SELECT * FROM public.web_bk_background_opacity_modify(@p_backgroundid, @p_opacity, @p_libraryid, @p_ownerid)";
+        return this.Database.ExecuteSqlRaw(sql, pBackgroundidParam, pOpacityParam, pLibraryidParam, pOwneridParam);
 
     }
 
@@ -157,14 +159,15 @@ public partial class AppDbContext : DbContext
 
     }
 
-    public int WebBkBookCellModify(int? pOpid, int? pBookshelfid, Guid? pCellid)
+    public int WebBkBookCellModify(int? pOpid, int? pBookshelfid, Guid? pCellid, Guid? pOwnerid)
     {
         var pOpidParam = new NpgsqlParameter("@p_opid", SqlNullIfEmpty(pOpid));
         var pBookshelfidParam = new NpgsqlParameter("@p_bookshelfid", SqlNullIfEmpty(pBookshelfid));
         var pCellidParam = new NpgsqlParameter("@p_cellid", SqlNullIfEmpty(pCellid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
 
-        var sql = "SELECT * FROM public.web_bk_book_cell_modify(@p_opid, @p_bookshelfid, @p_cellid)";
-        return this.Database.ExecuteSqlRaw(sql, pOpidParam, pBookshelfidParam, pCellidParam);
+        var sql = "SELECT * FROM public.web_bk_book_cell_modify(@p_opid, @p_bookshelfid, @p_cellid, @p_ownerid)";
+        return this.Database.ExecuteSqlRaw(sql, pOpidParam, pBookshelfidParam, pCellidParam, pOwneridParam);
 
     }
 
@@ -196,12 +199,13 @@ public partial class AppDbContext : DbContext
 
     }
 
-    public int WebBkBookRemove(int? pBookid)
+    public int WebBkBookRemove(int? pBookid, Guid? pOwnerid)
     {
         var pBookidParam = new NpgsqlParameter("@p_bookid", SqlNullIfEmpty(pBookid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
 
-        var sql = "SELECT * FROM public.web_bk_book_remove(@p_bookid)";
-        return this.Database.ExecuteSqlRaw(sql, pBookidParam);
+        var sql = "SELECT * FROM public.web_bk_book_remove(@p_bookid, @p_ownerid)";
+        return this.Database.ExecuteSqlRaw(sql, pBookidParam, pOwneridParam);
 
     }
 
@@ -363,31 +367,33 @@ public partial class AppDbContext : DbContext
 
     }
 
-    public int WebBkEnvironmentModify(int? pOpid, int? pEnvironmentid, int? pColorid, string pCoordinates, Guid? pLibraryid)
+    public int WebBkEnvironmentModify(int? pOpid, int? pEnvironmentid, int? pColorid, string pCoordinates, Guid? pLibraryid, Guid? pOwnerid)
     {
         var pOpidParam = new NpgsqlParameter("@p_opid", SqlNullIfEmpty(pOpid));
         var pEnvironmentidParam = new NpgsqlParameter("@p_environmentid", SqlNullIfEmpty(pEnvironmentid));
         var pColoridParam = new NpgsqlParameter("@p_colorid", SqlNullIfEmpty(pColorid));
         var pCoordinatesParam = new NpgsqlParameter("@p_coordinates", SqlNullIfEmpty(pCoordinates));
         var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
 
         // The op id is forwarded unchanged, and the database function decides which edit it
         // selects. The coordinates string is sent as text without any parsing here.
-        var sql = "SELECT * FROM public.web_bk_environment_modify(@p_opid, @p_environmentid, @p_colorid, @p_coordinates, @p_libraryid)";
-        return this.Database.ExecuteSqlRaw(sql, pOpidParam, pEnvironmentidParam, pColoridParam, pCoordinatesParam, pLibraryidParam);
+        var sql = "SELECT * FROM public.web_bk_environment_modify(@p_opid, @p_environmentid, @p_colorid, @p_coordinates, @p_libraryid, @p_ownerid)";
+        return this.Database.ExecuteSqlRaw(sql, pOpidParam, pEnvironmentidParam, pColoridParam, pCoordinatesParam, pLibraryidParam, pOwneridParam);
 
     }
 
-    public Task<int> WebBkEnvironmentModifyAsync(int? pOpid, int? pEnvironmentid, int? pColorid, string pCoordinates, Guid? pLibraryid)
+    public Task<int> WebBkEnvironmentModifyAsync(int? pOpid, int? pEnvironmentid, int? pColorid, string pCoordinates, Guid? pLibraryid, Guid? pOwnerid)
     {
         var pOpidParam = new NpgsqlParameter("@p_opid", SqlNullIfEmpty(pOpid));
         var pEnvironmentidParam = new NpgsqlParameter("@p_environmentid", SqlNullIfEmpty(pEnvironmentid));
         var pColoridParam = new NpgsqlParameter("@p_colorid", SqlNullIfEmpty(pColorid));
         var pCoordinatesParam = new NpgsqlParameter("@p_coordinates", SqlNullIfEmpty(pCoordinates));
         var pLibraryidParam = new NpgsqlParameter("@p_libraryid", SqlNullIfEmpty(pLibraryid));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
 
-        var sql = "SELECT * FROM public.web_bk_environment_modify(@p_opid, @p_environmentid, @p_colorid, @p_coordinates, @p_libraryid)";
-        return this.Database.ExecuteSqlRawAsync(sql, pOpidParam, pEnvironmentidParam, pColoridParam, pCoordinatesParam, pLibraryidParam);
+        var sql = "SELECT * FROM public.web_bk_environment_modify(@p_opid, @p_environmentid, @p_colorid, @p_coordinates, @p_libraryid, @p_ownerid)";
+        return this.Database.ExecuteSqlRawAsync(sql, pOpidParam, pEnvironmentidParam, pColoridParam, pCoordinatesParam, pLibraryidParam, pOwneridParam);
 
     }
 
@@ -474,25 +480,27 @@ public partial class AppDbContext : DbContext
 
     }
 
-    public int WebBkStationCoordinatesSet(Guid? pStationid, string pCoordinates)
+    public int WebBkStationCoordinatesSet(Guid? pStationid, string pCoordinates, Guid? pOwnerid)
     {
         var pStationidParam = new NpgsqlParameter("@p_stationid", SqlNullIfEmpty(pStationid));
         var pCoordinatesParam = new NpgsqlParameter("@p_coordinates", SqlNullIfEmpty(pCoordinates));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
 
         // The station id and coordinates go to the function as they are. The only result of this
         // call is the affected-row count.
-        var sql = "SELECT * FROM public.web_bk_station_coordinates_set(@p_stationid, @p_coordinates)";
-        return this.Database.ExecuteSqlRaw(sql, pStationidParam, pCoordinatesParam);
+        var sql = "SELECT * FROM public.web_bk_station_coordinates_set(@p_stationid, @p_coordinates, @p_ownerid)";
+        return this.Database.ExecuteSqlRaw(sql, pStationidParam, pCoordinatesParam, pOwneridParam);
 
     }
 
-    public Task<int> WebBkStationCoordinatesSetAsync(Guid? pStationid, string pCoordinates)
+    public Task<int> WebBkStationCoordinatesSetAsync(Guid? pStationid, string pCoordinates, Guid? pOwnerid)
     {
         var pStationidParam = new NpgsqlParameter("@p_stationid", SqlNullIfEmpty(pStationid));
         var pCoordinatesParam = new NpgsqlParameter("@p_coordinates", SqlNullIfEmpty(pCoordinates));
+        var pOwneridParam = new NpgsqlParameter("@p_ownerid", SqlNullIfEmpty(pOwnerid));
 
-        var sql = "SELECT * FROM public.web_bk_station_coordinates_set(@p_stationid, @p_coordinates)";
-        return this.Database.ExecuteSqlRawAsync(sql, pStationidParam, pCoordinatesParam);
+        var sql = "SELECT * FROM public.web_bk_station_coordinates_set(@p_stationid, @p_coordinates, @p_ownerid)";
+        return this.Database.ExecuteSqlRawAsync(sql, pStationidParam, pCoordinatesParam, pOwneridParam);
 
     }
 

@@ -152,7 +152,7 @@ namespace Service.Controllers.Web.BookKeeping
         [SwaggerOperation(Summary = "Добавить ячейку")]
         public bool Cell_Post(int? shelfID, Guid? cellID)
         {
-            AppDbContext.WebBkBookCellModify(1, shelfID, cellID);
+            AppDbContext.WebBkBookCellModify(1, shelfID, cellID, UserContext.OwnerID);
             return true;
         }
 
@@ -164,7 +164,7 @@ namespace Service.Controllers.Web.BookKeeping
         [SwaggerOperation(Summary = "Удалить ячейку")]
         public bool Cell_Delete(int? shelfID, Guid? cellID)
         {
-            AppDbContext.WebBkBookCellModify(0, shelfID, cellID);
+            AppDbContext.WebBkBookCellModify(0, shelfID, cellID, UserContext.OwnerID);
             return true;
         }
 
@@ -209,7 +209,7 @@ namespace Service.Controllers.Web.BookKeeping
         [SwaggerOperation(Summary = "Удалить книгу из Хранения фонда")]
         public bool Book_Delete(int? bookID)
         {
-            AppDbContext.WebBkBookRemove(bookID);
+            AppDbContext.WebBkBookRemove(bookID, UserContext.OwnerID);
             return true;
         }
 
@@ -289,7 +289,7 @@ namespace Service.Controllers.Web.BookKeeping
         [SwaggerOperation(Summary = "Установить координаты станции СО")]
         public bool StationCoordinates_Set(Guid? stationID, string? coordinates)
         {
-            AppDbContext.WebBkStationCoordinatesSet(stationID, coordinates);
+            AppDbContext.WebBkStationCoordinatesSet(stationID, coordinates, UserContext.OwnerID);
             return true;
         }
 
@@ -313,7 +313,7 @@ namespace Service.Controllers.Web.BookKeeping
         public bool Background_Modify([FromBody] BackgroundImageDTO b)
         {
             byte[]? array = b != null ? b.BackgroundImage!.Select(i => (byte)i!.Value).ToArray() : null;
-            AppDbContext.WebBkBackgroundModify(b!.BackgroundID, array, b.LibraryID);
+            AppDbContext.WebBkBackgroundModify(b!.BackgroundID, array, b.LibraryID, UserContext.OwnerID);
             return true;
         }
 
@@ -325,7 +325,7 @@ namespace Service.Controllers.Web.BookKeeping
         [SwaggerOperation(Summary = "Изменить прозрачность заднего фона")]
         public bool BackgroundOpacity_Modify([FromBody] BackgroundOpacityDTO b)
         {
-            AppDbContext.WebBkBackgroundOpacityModify(b.BackgroundID, b.Opacity, b.LibraryID);
+            AppDbContext.WebBkBackgroundOpacityModify(b.BackgroundID, b.Opacity, b.LibraryID, UserContext.OwnerID);
             return true;
         }
 
@@ -348,7 +348,7 @@ namespace Service.Controllers.Web.BookKeeping
         [SwaggerOperation(Summary = "Добавить окружение")]
         public bool Environment_Post([FromBody] EnvironmentDTO e)
         {
-            AppDbContext.WebBkEnvironmentModify(1, e.EnvironmentID, e.ColorID, e.Coordinates, e.LibraryID);
+            AppDbContext.WebBkEnvironmentModify(1, e.EnvironmentID, e.ColorID, e.Coordinates, e.LibraryID, UserContext.OwnerID);
             return true;
         }
 
@@ -360,7 +360,7 @@ namespace Service.Controllers.Web.BookKeeping
         [SwaggerOperation(Summary = "Изменить окружение")]
         public bool Environment_Put([FromBody] EnvironmentDTO e)
         {
-            AppDbContext.WebBkEnvironmentModify(2, e.EnvironmentID, e.ColorID, e.Coordinates, e.LibraryID);
+            AppDbContext.WebBkEnvironmentModify(2, e.EnvironmentID, e.ColorID, e.Coordinates, e.LibraryID, UserContext.OwnerID);
             return true;
         }
 
@@ -372,7 +372,7 @@ namespace Service.Controllers.Web.BookKeeping
         [SwaggerOperation(Summary = "Удалить окружение")]
         public bool Environment_Delete([FromBody] EnvironmentDTO e)
         {
-            AppDbContext.WebBkEnvironmentModify(0, e.EnvironmentID, e.ColorID, e.Coordinates, e.LibraryID);
+            AppDbContext.WebBkEnvironmentModify(0, e.EnvironmentID, e.ColorID, e.Coordinates, e.LibraryID, UserContext.OwnerID);
             return true;
         }
     }
