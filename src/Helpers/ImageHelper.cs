@@ -45,6 +45,7 @@ namespace Service.Helpers
         {
             var stream = new MemoryStream();
             formFile.CopyTo(stream);
+            stream.Position = 0;
             return new(stream);
         }
 
@@ -54,6 +55,7 @@ namespace Service.Helpers
             // stream is left read to its end.
             var clone = new MemoryStream();
             stream.CopyTo(clone);
+            clone.Position = 0;
             return new(clone);
         }
 
@@ -79,6 +81,7 @@ namespace Service.Helpers
         int HeightMin = 0;
         bool HasResize = false;
         bool HasCompression = false;
+        bool HasFormat = false;
         ImageFormat ImageFormat = ImageFormat.Jpeg;
         bool IsBuilt = false;
         ImageIhumbnail[] Thumbnails = null;
@@ -166,7 +169,7 @@ namespace Service.Helpers
 
             // Always redraws, even without a resize, so the output is a fresh bitmap encoded in
             // ImageFormat.
-            var image = DrawImage(Image, newWidth, newHeight);
+            using var image = DrawImage(Image, newWidth, newHeight);
             var stream = new MemoryStream();
             if (HasCompression == false)
             {
@@ -196,7 +199,7 @@ namespace Service.Helpers
 
             // Already built     
             // No convert required
-            if (Stream != null && HasResize == false && HasCompression == false)
+            if (Stream != null && HasResize == false && HasCompression == false && HasFormat == false)
                 return;
             
             try
@@ -331,30 +334,35 @@ namespace Service.Helpers
         public IImageHelper As(ImageFormat imageFormat)
         {
             ImageFormat = imageFormat;
+            HasFormat = true;
             return this;
         }
 
         public IImageHelper AsJpeg()
         {
             ImageFormat = ImageFormat.Jpeg;
+            HasFormat = true;
             return this;
         }
 
         public IImageHelper AsPng()
         {
             ImageFormat = ImageFormat.Png;
+            HasFormat = true;
             return this;
         }
 
         public IImageHelper AsBmp()
         {
             ImageFormat = ImageFormat.Bmp;
+            HasFormat = true;
             return this;
         }
 
         public IImageHelper AsGif()
         {
             ImageFormat = ImageFormat.Gif;
+            HasFormat = true;
             return this;
         }
 

@@ -40,6 +40,9 @@ public class HelperTests(ServiceFixture app) : IClassFixture<ServiceFixture>
                                  ImageHelper.FromStream((Stream)new BufferedStream(new MemoryStream(png))), ImageHelper.FromFormFile(form),
                                  ImageHelper.FromImage(Image.FromStream(new MemoryStream(png)))];
         Assert.All(inputs, i => Assert.Equal(new Size(50, 40), Read(i.Resize(50, 40).ToByteArray()).Size));
+        Stream[] unconverted = [ImageHelper.FromFormFile(new FormFile(new MemoryStream(png), 0, png.Length, "file", "a.png")).ToStream(),
+                                ImageHelper.FromStream((Stream)new BufferedStream(new MemoryStream(png))).ToStream()];
+        Assert.All(unconverted, s => Assert.Equal(png, new BinaryReader(s).ReadBytes(png.Length + 1)));
 
         Assert.Equal(new Size(200, 100), ImageHelper.FromByteArray(png).ResizeMin(100).ToImage().Size);
         Assert.Equal(new Size(100, 50), Read(ImageHelper.FromByteArray(png).ResizeMax(100).ToStream().ToArray()).Size);
@@ -58,6 +61,7 @@ public class HelperTests(ServiceFixture app) : IClassFixture<ServiceFixture>
         Assert.True(low.Length < high.Length);
         Assert.Equal(ImageFormat.Png.Guid, Read(ImageHelper.FromByteArray(png).Resize(30, 30).AsPng().ToByteArray()).Format);
         Assert.Equal(ImageFormat.Bmp.Guid, Read(ImageHelper.FromByteArray(png).ResizeMax(30).AsBmp().ToByteArray()).Format);
+        Assert.Equal(ImageFormat.Gif.Guid, Read(ImageHelper.FromByteArray(png).AsGif().ToByteArray()).Format);
 
         var helper = ImageHelper.FromByteArray(png).Resize(20, 20);
         var first = helper.ToByteArray();
