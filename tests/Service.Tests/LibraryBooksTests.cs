@@ -99,8 +99,8 @@ public class LibraryBooksTests(ServiceFixture app) : IClassFixture<ServiceFixtur
     {
         var library = app.NewOwner().LibraryId;
         var first = Excel.ImportBooks(library, true, true, true, true, false, ";",
-            Text("a;n;c;p\nПушкин;Онегин;I1;Зал\nГоголь;Нос;I2;Зал\n"), ".csv");
-        Assert.Equal(new ImportBooksResult(2, 0), first);
+            Text("a;n;c;p\nПушкин;Онегин;I1;Зал\nГоголь;Нос;I2;Зал\nГоголь;Нос;I2;\n"), ".csv");
+        Assert.Equal(new ImportBooksResult(2, 1), first);
 
         var merged = Excel.ImportBooks(library, true, true, true, true, false, ";", Text("n;c;p\nЕвгений Онегин;I1;\nВий;I3;\n"), ".csv");
         Assert.Equal(new ImportBooksResult(1, 1), merged);
@@ -128,7 +128,7 @@ public class LibraryBooksTests(ServiceFixture app) : IClassFixture<ServiceFixtur
             => new() { BookCode = code, BookName = name, AuthorsName = authors!, BookPlace = place! };
         using var db = app.NewContext();
 
-        Assert.Equal((2, 0), await Excel.ProcessBatch(db, library, [Rec("B1", "Один", "А"), Rec("B2", "Два")], false));
+        Assert.Equal((2, 0), await Excel.ProcessBatch(db, library, [Rec("B1", "Один", "А"), Rec("B2", "Два"), Rec("B2", "Два")], false));
         Assert.Equal((1, 1), await Excel.ProcessBatch(db, library, [Rec("B1", "Один", "А"), Rec("B2", "Два!"), Rec("B3", "Три")], false));
         // Replace mode writes authors and place of every matched book, so both count.
         Assert.Equal((0, 2), await Excel.ProcessBatch(db, library, [Rec("B1", "Один"), Rec("B3", "Три")], true));

@@ -255,7 +255,7 @@ namespace Service.Utils.ExcelDoc
                 else
                 {
                     // Новая книга
-                    newBooks.Add(new LibBook
+                    newBooks.Add(existingDict[key] = new LibBook
                     {
                         LibraryId = libraryId,
                         AuthorsName = rec.AuthorsName,
@@ -343,8 +343,8 @@ namespace Service.Utils.ExcelDoc
                         // Если это не Excel, то, возможно, это CSV с расширением .xlsx (частая ошибка)
                         if (stream.CanSeek) stream.Position = 0;
                         
-                        // A null delimiter defaults to a semicolon.
-                        var delimiter_ = delimiter ?? ";";
+                        // A null or empty delimiter defaults to a semicolon.
+                        var delimiter_ = string.IsNullOrEmpty(delimiter) ? ";" : delimiter;
                         using var reader = new StreamReader(stream, Encoding.UTF8);
                         int headerSkipped = 0;
                         string line;
@@ -388,7 +388,7 @@ namespace Service.Utils.ExcelDoc
                     {
                         if (stream.CanSeek) stream.Position = 0;
                         
-                        var delimiter_ = delimiter ?? ";";
+                        var delimiter_ = string.IsNullOrEmpty(delimiter) ? ";" : delimiter;
                         using var reader = new StreamReader(stream, Encoding.UTF8);
                         
                         // Пропускаем заголовок
@@ -496,7 +496,7 @@ namespace Service.Utils.ExcelDoc
                     }
                     else
                     {
-                        newBooks.Add(new LibBook
+                        newBooks.Add(existingDict[key] = new LibBook
                         {
                             LibraryId = libraryId,
                             AuthorsName = rec.AuthorsName,
