@@ -20,7 +20,7 @@ namespace Service.Utils
             {
                 using (var context = new PrincipalContext(ContextType.Domain, cfgDomainName))
                 {
-                    UserPrincipal? user = UserPrincipal.FindByIdentity(context, IdentityType.SamAccountName, userName);
+                    using UserPrincipal? user = UserPrincipal.FindByIdentity(context, IdentityType.SamAccountName, userName);
 
                     // Writes the principal found, or a blank line when none is found, to the
                     // console on every call.
@@ -92,7 +92,7 @@ namespace Service.Utils
             try
             {
                 using var context = new PrincipalContext(ContextType.Domain, cfgDomainName);
-                var user = UserPrincipal.FindByIdentity(context, IdentityType.SamAccountName, userName);
+                using var user = UserPrincipal.FindByIdentity(context, IdentityType.SamAccountName, userName);
 
                 if (user != null)
                 {

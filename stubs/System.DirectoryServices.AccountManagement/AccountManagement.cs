@@ -61,7 +61,7 @@ namespace System.DirectoryServices.AccountManagement
     /// <summary>
     /// A user account of the domain.
     /// </summary>
-    public class UserPrincipal
+    public class UserPrincipal : IDisposable
     {
         private readonly DomainUser? _user;
 
@@ -98,6 +98,8 @@ namespace System.DirectoryServices.AccountManagement
         }
 
         public override string? ToString() => SamAccountName;
+
+        public void Dispose() { }
     }
 
     /// <summary>
