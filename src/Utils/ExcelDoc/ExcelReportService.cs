@@ -93,7 +93,7 @@ namespace Service.Utils.ExcelDoc
                     // Null values leave the cell fully blank, with no content and no format, so
                     // they never appear as text.
                     if (value == null)
-                        cell.Clear(XLClearOptions.Contents | XLClearOptions.Formats);
+                        cell.Clear(XLClearOptions.Contents | XLClearOptions.AllFormats);
                     else
                         cell.Value = XLCellValue.FromObject(value);
                 }
@@ -172,7 +172,7 @@ namespace Service.Utils.ExcelDoc
                         var value = props[c].GetValue(item);
                         var cell = worksheet.Cell(r + 2, c + 1);
                         if (value == null)
-                            cell.Clear(XLClearOptions.Contents | XLClearOptions.Formats);
+                            cell.Clear(XLClearOptions.Contents | XLClearOptions.AllFormats);
                         else
                             cell.Value = XLCellValue.FromObject(value);
                     }
