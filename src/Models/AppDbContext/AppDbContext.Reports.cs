@@ -36,9 +36,7 @@ namespace Service.Models.AppDbContext
             // name. If the function adds, drops or renames a column, that mapping must change with
             // it or materialization fails. The type must be registered in the model, or Set<T>()
             // throws.
-            var result = this.Set<WebReportDesktopReadersGet_Result>().FromSqlRaw(sql, pDateFromParameter, pDateToParameter, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
-
-            return result;
+            return this.Set<WebReportDesktopReadersGet_Result>().FromSqlRaw(sql, pDateFromParameter, pDateToParameter, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
         }
 
         /// <summary>
@@ -78,9 +76,7 @@ namespace Service.Models.AppDbContext
             // signature.
             var sql = @"SELECT * FROM public.web_report_gates_advanced_get(@p_library_id, @p_owner_id, @p_login_id)";
 
-            var result = this.Set<WebReportGatesAdvancedGet_Result>().FromSqlRaw(sql, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
-
-            return result;
+            return this.Set<WebReportGatesAdvancedGet_Result>().FromSqlRaw(sql, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
         }
 
         /// <summary>
@@ -114,9 +110,7 @@ namespace Service.Models.AppDbContext
             // makes the call fail to resolve at run time, not at compile time.
             var sql = @"SELECT * FROM public.web_report_gates_get(@p_date_from, @p_date_to, @p_library_id, @p_owner_id, @p_login_id)";
 
-            var result = this.Set<WebReportGatesGet_Result>().FromSqlRaw(sql, pDateFromParameter, pDateToParameter, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
-
-            return result;
+            return this.Set<WebReportGatesGet_Result>().FromSqlRaw(sql, pDateFromParameter, pDateToParameter, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
         }
 
         /// <summary>
@@ -148,9 +142,7 @@ namespace Service.Models.AppDbContext
 
             var sql = @"SELECT * FROM public.web_report_safe_keepers_advanced_get(@p_library_id, @p_owner_id, @p_login_id)";
 
-            var result = this.Set<WebReportSafeKeepersAdvancedGet_Result>().FromSqlRaw(sql, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
-
-            return result;
+            return this.Set<WebReportSafeKeepersAdvancedGet_Result>().FromSqlRaw(sql, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
         }
 
         public Task<List<WebReportSafeKeepersAdvancedGet_Result>> WebReportSafeKeepersAdvancedGetAsync(Guid? pLibraryId, Guid? pOwnerId, int? pLoginId)
@@ -180,9 +172,7 @@ namespace Service.Models.AppDbContext
 
             // The query executes and the rows are read into memory here. A large date range yields
             // the full result set in one list.
-            var result = this.Set<WebReportSafeKeepersGet_Result>().FromSqlRaw(sql, pDateFromParameter, pDateToParameter, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
-
-            return result;
+            return this.Set<WebReportSafeKeepersGet_Result>().FromSqlRaw(sql, pDateFromParameter, pDateToParameter, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
         }
 
         public Task<List<WebReportSafeKeepersGet_Result>> WebReportSafeKeepersGetAsync(DateTime? pDateFrom, DateTime? pDateTo, Guid? pLibraryId, Guid? pOwnerId, int? pLoginId)
@@ -210,9 +200,7 @@ namespace Service.Models.AppDbContext
 
             var sql = @"SELECT * FROM public.web_report_skud_advanced_get(@p_library_id, @p_owner_id, @p_login_id)";
 
-            var result = this.Set<WebReportSkudAdvancedGet_Result>().FromSqlRaw(sql, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
-
-            return result;
+            return this.Set<WebReportSkudAdvancedGet_Result>().FromSqlRaw(sql, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
         }
 
         public Task<List<WebReportSkudAdvancedGet_Result>> WebReportSkudAdvancedGetAsync(Guid? pLibraryId, Guid? pOwnerId, int? pLoginId)
@@ -239,9 +227,7 @@ namespace Service.Models.AppDbContext
 
             var sql = @"SELECT * FROM public.web_report_skud_get(@p_date_from, @p_date_to, @p_library_id, @p_owner_id, @p_login_id)";
 
-            var result = this.Set<WebReportSkudGet_Result>().FromSqlRaw(sql, pDateFromParameter, pDateToParameter, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
-
-            return result;
+            return this.Set<WebReportSkudGet_Result>().FromSqlRaw(sql, pDateFromParameter, pDateToParameter, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
         }
 
         public Task<List<WebReportSkudGet_Result>> WebReportSkudGetAsync(DateTime? pDateFrom, DateTime? pDateTo, Guid? pLibraryId, Guid? pOwnerId, int? pLoginId)
@@ -268,9 +254,7 @@ namespace Service.Models.AppDbContext
 
             var sql = @"SELECT * FROM public.web_report_smart_shelves_advanced_get(@p_library_id, @p_owner_id, @p_login_id)";
 
-            var result = this.Set<WebReportSmartShelvesAdvancedGet_Result>().FromSqlRaw(sql, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
-
-            return result;
+            return this.Set<WebReportSmartShelvesAdvancedGet_Result>().FromSqlRaw(sql, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
         }
 
         public Task<List<WebReportSmartShelvesAdvancedGet_Result>> WebReportSmartShelvesAdvancedGetAsync(Guid? pLibraryId, Guid? pOwnerId, int? pLoginId)
@@ -297,9 +281,7 @@ namespace Service.Models.AppDbContext
 
             var sql = @"SELECT * FROM public.web_report_smart_shelves_get(@p_date_from, @p_date_to, @p_library_id, @p_owner_id, @p_login_id)";
 
-            var result = this.Set<WebReportSmartShelvesGet_Result>().FromSqlRaw(sql, pDateFromParameter, pDateToParameter, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
-
-            return result;
+            return this.Set<WebReportSmartShelvesGet_Result>().FromSqlRaw(sql, pDateFromParameter, pDateToParameter, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
         }
 
         public Task<List<WebReportSmartShelvesGet_Result>> WebReportSmartShelvesGetAsync(DateTime? pDateFrom, DateTime? pDateTo, Guid? pLibraryId, Guid? pOwnerId, int? pLoginId)
@@ -326,9 +308,7 @@ namespace Service.Models.AppDbContext
 
             var sql = @"SELECT * FROM public.web_report_stations_advanced_get(@p_library_id, @p_owner_id, @p_login_id)";
 
-            var result = this.Set<WebReportStationsAdvancedGet_Result>().FromSqlRaw(sql, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
-
-            return result;
+            return this.Set<WebReportStationsAdvancedGet_Result>().FromSqlRaw(sql, pLibraryIdParameter, pOwnerIdParameter, pLoginIdParameter).ToList();
         }
 
         /// <summary>
