@@ -20,7 +20,7 @@ namespace Service.Helpers
         IImageHelper AsGif();
         IImageHelper ThrowOnConvertError();
         ImageHelper MakeImageThumbnails(long compressionLevel = 80, int[]? sizePool = null);
-        ImageIhumbnail[] GetImageThumbnails(long compressionLevel = 80, int[]? sizePool = null);
+        ImageThumbnail[] GetImageThumbnails(long compressionLevel = 80, int[]? sizePool = null);
         MemoryStream ToStream();
         Image ToImage();
         byte[] ToByteArray();
@@ -54,7 +54,7 @@ namespace Service.Helpers
     /// <summary>
     /// Thumbnail image with the edge length it was made for.
     /// </summary>
-    public class ImageIhumbnail
+    public class ImageThumbnail
     {
         public Image Image { get; set; }
         public int Size { get; set; }

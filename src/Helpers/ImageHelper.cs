@@ -84,7 +84,7 @@ namespace Service.Helpers
         bool HasFormat = false;
         ImageFormat ImageFormat = ImageFormat.Jpeg;
         bool IsBuilt = false;
-        ImageIhumbnail[] Thumbnails = null;
+        ImageThumbnail[] Thumbnails = null;
         private bool IsThrowOnConvertError = false;
 
         private ImageHelper(Image image)
@@ -305,7 +305,7 @@ namespace Service.Helpers
             try
             {
                 var image = Image.FromStream(Stream); // source image full size
-                Thumbnails = sizePool.Select(size => new ImageIhumbnail()
+                Thumbnails = sizePool.Select(size => new ImageThumbnail()
                 {
                     Image = Image.FromStream(ImageConvert(image, true, size, size, true, true, ImageFormat.Jpeg, true, compressionLevel)),
                     Size = size
@@ -323,7 +323,7 @@ namespace Service.Helpers
         /// <summary>
         /// Thumbnails are recreated on every call, even if they were made before.
         /// </summary>
-        public ImageIhumbnail[] GetImageThumbnails(long compressionLevel = 80, int[]? sizePool = null)
+        public ImageThumbnail[] GetImageThumbnails(long compressionLevel = 80, int[]? sizePool = null)
         {
             MakeImageThumbnails(compressionLevel, sizePool);
             return Thumbnails;
