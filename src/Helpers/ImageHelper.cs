@@ -122,7 +122,7 @@ namespace Service.Helpers
         /// min mode and 300 gives 400x300. An image already that small keeps its size, because
         /// images are never enlarged.
         /// </summary>
-        private static ImageSize CalcDimensions(Image image, int minWidth, int minHeight, bool saveAspectRatio, bool isMinDimenstion)
+        private static ImageSize CalcDimensions(Image image, int minWidth, int minHeight, bool saveAspectRatio, bool isMinDimension)
         {
             if (!saveAspectRatio)
             {
@@ -136,14 +136,14 @@ namespace Service.Helpers
             {
                 int newWidth = image.Width;
                 int newHeight = image.Height;
-                Func<int, int, int> anyNum = isMinDimenstion ? Math.Min : Math.Max;
+                Func<int, int, int> pickEdge = isMinDimension ? Math.Min : Math.Max;
 
-                var minDimenstion = anyNum(image.Height, image.Width);
-                if (minDimenstion > minWidth)
+                var edge = pickEdge(image.Height, image.Width);
+                if (edge > minWidth)
                 {
-                    var diffCoe = (double)minWidth / minDimenstion;
-                    newWidth = (int)Math.Floor(image.Width * diffCoe);
-                    newHeight = (int)Math.Floor(image.Height * diffCoe);
+                    var scale = (double)minWidth / edge;
+                    newWidth = (int)Math.Floor(image.Width * scale);
+                    newHeight = (int)Math.Floor(image.Height * scale);
                 }
 
                 return new()
@@ -155,31 +155,31 @@ namespace Service.Helpers
         }
 
 
-        private static MemoryStream ImageConvert(Image Image, bool HasResize, int WidthMin, int HeightMin, bool isSaveAspectRatio, bool isMinDimenstion, ImageFormat ImageFormat, bool HasCompression, long CompressionLevel)
+        private static MemoryStream ImageConvert(Image source, bool hasResize, int widthMin, int heightMin, bool isSaveAspectRatio, bool isMinDimension, ImageFormat imageFormat, bool hasCompression, long compressionLevel)
         {
-            int newWidth = Image.Width;
-            int newHeight = Image.Height;
+            int newWidth = source.Width;
+            int newHeight = source.Height;
 
-            if (HasResize)
+            if (hasResize)
             {
-                var size = CalcDimensions(Image, WidthMin, HeightMin, isSaveAspectRatio, isMinDimenstion);
+                var size = CalcDimensions(source, widthMin, heightMin, isSaveAspectRatio, isMinDimension);
                 newWidth = size.Width;
                 newHeight = size.Height;
             }
 
             // Always redraws, even without a resize, so the output is a fresh bitmap encoded in
-            // ImageFormat.
-            using var image = DrawImage(Image, newWidth, newHeight);
+            // imageFormat.
+            using var image = DrawImage(source, newWidth, newHeight);
             var stream = new MemoryStream();
-            if (HasCompression == false)
+            if (hasCompression == false)
             {
-                image.Save(stream, ImageFormat);
+                image.Save(stream, imageFormat);
             }
             else
             {
                 var enc = new EncoderParameters(1);
-                enc.Param[0] = new(Encoder.Quality, CompressionLevel);
-                var ecInfo = GetEncoder(ImageFormat);
+                enc.Param[0] = new(Encoder.Quality, compressionLevel);
+                var ecInfo = GetEncoder(imageFormat);
                 image.Save(stream, ecInfo, enc);
             }
             // Rewinds so readers start at the first byte of the encoded image.
@@ -238,9 +238,9 @@ namespace Service.Helpers
             return destImage;
         }
 
-        private static Image ResizeImage(Image image, int minWidth, int minHeight, bool saveAspectRatio, bool isMinDimenstion)
+        private static Image ResizeImage(Image image, int minWidth, int minHeight, bool saveAspectRatio, bool isMinDimension)
         {
-            var size = CalcDimensions(image, minWidth, minHeight, saveAspectRatio, isMinDimenstion);
+            var size = CalcDimensions(image, minWidth, minHeight, saveAspectRatio, isMinDimension);
             return DrawImage(image, size.Width, size.Height);
         }
         
@@ -413,9 +413,9 @@ namespace Service.Helpers
                 {
                     // File names take the form name_size.jpg, for example photo_150.jpg.
                     var path = Path.Combine(attachFolder, ($"{name}_{thumbnail.Size}.jpg"));
-                    using var fileStreamT = File.Create(path);
+                    using var thumbnailStream = File.Create(path);
                     
-                    thumbnail.Image.Save(fileStreamT, ImageFormat.Jpeg); // Thumbnail are always jpeg
+                    thumbnail.Image.Save(thumbnailStream, ImageFormat.Jpeg); // Thumbnail are always jpeg
                 }
             }
 
