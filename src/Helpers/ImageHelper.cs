@@ -233,7 +233,6 @@ namespace Service.Helpers
             graphics.SmoothingMode = SmoothingMode.HighQuality;
             graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
             graphics.PixelOffsetMode = PixelOffsetMode.HighQuality;
-            graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
             graphics.DrawImage(image, 0, 0, newWidth, newHeight);
             return destImage;
         }
@@ -402,9 +401,7 @@ namespace Service.Helpers
         public void WriteAll(string name, string attachFolder)
         {
             Build();
-            // Not used by the writes below. The main file is written under the given name, with no
-            // extension added.
-            var imageExt = ImageFormat.ToString();
+            // The main file is written under the given name, with no extension added.
 
             if (Thumbnails != null)
             {
