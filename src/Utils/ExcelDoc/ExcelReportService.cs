@@ -129,7 +129,7 @@ namespace Service.Utils.ExcelDoc
                 // always has one sheet per entry.
                 if (dataList == null || dataList.Count == 0)
                 {
-                    var emptySheet = workbook.Worksheets.Add(name);
+                    workbook.Worksheets.Add(name);
                     continue;
                 }
 

@@ -100,7 +100,6 @@ namespace Service.Utils.Updater
                 if (parts.Length < 2)
                     continue;
 
-                string name = parts[0].Trim();
                 string path = parts[1].Trim();
                 result[path] = path;
             }
