@@ -12,7 +12,7 @@ namespace Service.Controllers
     public class ApiController : ControllerBase
     {
         AppDbContext _AppDbContext;
-        protected readonly UserService hf;
+        protected readonly UserService _UserService;
         UserContext _UserContext;
 
         protected AppDbContext AppDbContext
@@ -21,7 +21,7 @@ namespace Service.Controllers
             {
                 // Fetched on first access, then reused for the rest of this controller instance.
                 if (_AppDbContext == null)
-                    _AppDbContext = hf.GetAppDbContext();
+                    _AppDbContext = _UserService.GetAppDbContext();
 
                 return _AppDbContext;
             }
@@ -43,7 +43,7 @@ namespace Service.Controllers
 
         public ApiController(UserService userService)
         {
-            hf = userService;
+            _UserService = userService;
         }
     }
 }
