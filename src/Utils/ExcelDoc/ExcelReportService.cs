@@ -28,7 +28,7 @@ namespace Service.Utils.ExcelDoc
         public ExcelReportService(IConfiguration configuration)
         {
             _connectionString = configuration.GetConnectionString("AppDbContext")
-                ?? throw new InvalidOperationException("Connection string 'DefaultConnection' is missing.");
+                ?? throw new InvalidOperationException("Connection string 'AppDbContext' is missing.");
         }
 
         // ─────────────────────────────────────────────
